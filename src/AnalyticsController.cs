@@ -35,7 +35,7 @@ public class AnalyticsController : MonoBehaviour
     /// <summary>
     /// Indexed by (int)LevelMode, so the order must follow the LevelMode enum values.
     /// </summary>
-    private readonly string[] LEVEL_MODES = { "new", "revive", "retry" };
+    private readonly string[] LEVEL_MODES = { "new", "revive", "retry", "new" };
     /// <summary>
     /// Indexed by (int)ReviveState, so the order must follow the ReviveState enum values.
     /// </summary>

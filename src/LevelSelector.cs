@@ -14,8 +14,9 @@ public class LevelSelector : MonoBehaviour
     /// Starts the current level as a new run, with the same 4.712389f value the title screen's Play
     /// button passes.
     /// </summary>
-    private void RestartLevel()
+    public void RestartLevel()
     {
+        PopupManager.Instance.ClosePopup();
         mGameRunController.StartLevel(ProfileState.CurrentLevel, LevelMode.New, 4.712389f);
     }
 }

@@ -1,0 +1,5 @@
+public struct ClickInfo
+{
+    public string location;
+    public string buttonName;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// What an entity is, as the level files name it.
+/// </summary>
+public struct EntityDefinition
+{
+    public EntityType entityType;
+}

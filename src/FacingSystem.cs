@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Turns entities so that they stand on the inside of the circle, heads towards the centre.
+/// </summary>
+public class FacingSystem : Processor
+{
+    private FacingComponent mFacingComponent;
+    private PositionComponent mPositionComponent;
+
+    public FacingSystem(Scene scene)
+    {
+        mFacingComponent = scene.GetComponent<FacingComponent>();
+        mPositionComponent = scene.GetComponent<PositionComponent>();
+    }
+
+    public override void RunFrame()
+    {
+        for (var i = new FacingComponent.Index(0); i < mFacingComponent.GetComponentCount(); ++i)
+        {
+            var positionIndex = mPositionComponent.GetComponentIndex(mFacingComponent.GetOwner(i));
+            mFacingComponent.mRotations[i.Id] = mPositionComponent.mPositions[positionIndex.Id].x * Mathf.Rad2Deg + 90f;
+        }
+    }
+}

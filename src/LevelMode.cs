@@ -1,0 +1,7 @@
+public enum LevelMode
+{
+    New,
+    Revive,
+    Retry,
+    NextLevel,
+}

@@ -1,0 +1,17 @@
+/// <summary>
+/// The circle the level is played on.
+/// </summary>
+public class LevelShape
+{
+    private float mRadius = 1f;
+
+    public float Radius
+    {
+        get { return mRadius; }
+    }
+
+    public void SetRadius(float radius)
+    {
+        mRadius = radius;
+    }
+}

@@ -1,0 +1,5 @@
+public enum NarrativeIcon
+{
+    None,
+    Next,
+}

@@ -1,0 +1,27 @@
+/// <summary>
+/// Entities that jump by themselves hold their jump request, so they jump again each time the
+/// jump delay has passed after landing.
+/// </summary>
+public class NpcInputSystem : Processor
+{
+    private NpcInputComponent mNpcInputComponent;
+    private JumpComponent mJumpComponent;
+
+    public NpcInputSystem(Scene scene)
+    {
+        mNpcInputComponent = scene.GetComponent<NpcInputComponent>();
+        mJumpComponent = scene.GetComponent<JumpComponent>();
+    }
+
+    public override void RunFrame()
+    {
+        for (var i = new NpcInputComponent.Index(0); i < mNpcInputComponent.GetComponentCount(); ++i)
+        {
+            var jumpIndex = mJumpComponent.GetComponentIndexOptional(mNpcInputComponent.GetOwner(i));
+            if (jumpIndex.IsValid())
+            {
+                mJumpComponent.mJumpInfo[jumpIndex.Id] |= JumpInfo.IsRequested;
+            }
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// Owns the texture the level's circle is drawn into, shown on the level shape's mesh.
+/// </summary>
+public class OffscreenTextureManager : MonoBehaviour
+{
+    [SerializeField]
+    private MeshRenderer mLevelShapeMesh;
+
+    private RenderTexture mActiveTexture;
+
+    /// <summary>
+    /// The texture is square, sized by the screen's shorter side.
+    /// </summary>
+    public void Init()
+    {
+        int size = Mathf.Min(Screen.width, Screen.height);
+        mActiveTexture = new RenderTexture(size, size, 24, RenderTextureFormat.ARGB32);
+        mActiveTexture.filterMode = FilterMode.Point;
+        mLevelShapeMesh.material.mainTexture = mActiveTexture;
+    }
+
+    public RenderTexture GetActiveTexture()
+    {
+        return mActiveTexture;
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A system: runs once a frame over the components it reads.
+/// </summary>
+public abstract class Processor
+{
+    public abstract void RunFrame();
+}

@@ -1,0 +1,9 @@
+using TabTale.Plugins.PSDK;
+
+public class PsdkFileReader : IFileReader
+{
+    public string ReadFile(string fileName)
+    {
+        return PSDKMgr.Instance.GetAssetFile(fileName);
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class ReviveOption
+{
+    public string id;
+    public float minimumScoreForRevive;
+}

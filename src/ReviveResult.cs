@@ -1,0 +1,5 @@
+public enum ReviveResult
+{
+    Stop,
+    Revive,
+}

@@ -1,0 +1,7 @@
+public struct RvInfo
+{
+    public string location;
+    public string origin;
+    public string type;
+    public bool isRvAvailable;
+}

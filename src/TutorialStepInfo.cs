@@ -1,0 +1,6 @@
+public struct TutorialStepInfo
+{
+    public int stepId;
+    public string stepName;
+    public int score;
+}

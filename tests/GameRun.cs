@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
+
+/// <summary>
+/// Plays the game as the host does, in an assembly context of its own so that every run starts
+/// with the engine, the SDK and the game's statics fresh, and returns what it printed.
+/// </summary>
+public class GameRun
+{
+    private class IsolatedContext : AssemblyLoadContext
+    {
+        public IsolatedContext() : base(isCollectible: true)
+        {
+        }
+
+        protected override Assembly Load(AssemblyName assemblyName)
+        {
+            string path = Path.Combine(AppContext.BaseDirectory, assemblyName.Name + ".dll");
+            bool isGameAssembly = assemblyName.Name == "Host" || assemblyName.Name == "Game" || assemblyName.Name == "Stubs";
+            return isGameAssembly ? LoadFromAssemblyPath(path) : null;
+        }
+    }
+
+    private static readonly object smConsoleLock = new object();
+
+    public string PrefsFolder { get; } = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+    /// <summary>
+    /// Runs one start of the game on the commands. beforeStart gets the run's Stubs assembly.
+    /// </summary>
+    public string Play(string commands, Action<Assembly> beforeStart = null)
+    {
+        var context = new IsolatedContext();
+        lock (smConsoleLock)
+        {
+            TextWriter console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                if (beforeStart != null)
+                {
+                    beforeStart(context.LoadFromAssemblyName(new AssemblyName("Stubs")));
+                }
+
+                Type host = context.LoadFromAssemblyName(new AssemblyName("Host")).GetType("GameHost");
+                host.GetMethod("Run").Invoke(null, new object[] { new StringReader(commands), PrefsFolder });
+            }
+            finally
+            {
+                Console.SetOut(console);
+                context.Unload();
+            }
+
+            return output.ToString();
+        }
+    }
+
+    public static void MarkItemOwned(Assembly stubs, string itemId)
+    {
+        stubs.GetType("TabTale.Plugins.PSDK.PsdkStandIn").GetMethod("MarkItemOwned").Invoke(null, new object[] { itemId });
+    }
+}
