@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using TabTale.Plugins.PSDK;
 using UnityEngine;
@@ -270,6 +271,15 @@ public class GameHost
             }
         }
 
+        foreach (var image in mSceneBuilder.PostGameRunScreen.GetComponentsInChildren<Image>())
+        {
+            if (image.enabled && image.name.EndsWith("ComingSoon"))
+            {
+                state.AppendLine("tip: " + image.name);
+            }
+        }
+
+        AppendTutorialPages(state);
         AppendWorld(state);
 
         AudioSource[] sources = mSceneBuilder.AudioSources;
@@ -318,6 +328,42 @@ public class GameHost
         float fill = scene.GetObject<LevelProgress>().TotalFillPercentage;
         state.AppendLine(string.Format(CultureInfo.InvariantCulture, "level {0} fill {1:0.0}%",
             ProfileState.CurrentLevel + 1, fill * 100f));
+    }
+
+    /// <summary>
+    /// Each page of the tutorial popup runs a scene of its own.
+    /// </summary>
+    private void AppendTutorialPages(StringBuilder state)
+    {
+        var pages = mSceneBuilder.Popups[(int)Popup.Tutorial].GetComponentsInChildren<TutorialController>(true);
+        var pagingScroll = mSceneBuilder.Popups[(int)Popup.Tutorial].GetComponentInChildren<PagingScroll>(true);
+        if (pagingScroll.gameObject.activeInHierarchy)
+        {
+            state.AppendLine("tutorial page: " + (pagingScroll.CurrentPage + 1));
+        }
+
+        for (int i = 0; i < pages.Length; i++)
+        {
+            var scene = (Scene)typeof(TutorialController).GetField("mScene", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pages[i]);
+            var positionComponent = scene.GetComponent<PositionComponent>();
+            var movementComponent = scene.GetComponent<MovementComponent>();
+            if (positionComponent == null)
+            {
+                continue;
+            }
+
+            string player = "none";
+            if (movementComponent.GetComponentCount().Id > 0)
+            {
+                Entity entity = movementComponent.GetOwner(new MovementComponent.Index(0));
+                Vector2 position = positionComponent.mPositions[positionComponent.GetComponentIndex(entity).Id];
+                player = string.Format(CultureInfo.InvariantCulture, "angle {0:0.000} height {1:0.000}",
+                    position.x, scene.GetObject<LevelShape>().Radius - position.y);
+            }
+
+            state.AppendLine(string.Format(CultureInfo.InvariantCulture, "tutorial {0}: player {1}, entities {2}, fill {3:0.0}%",
+                i + 1, player, positionComponent.GetComponentCount().Id, scene.GetObject<LevelProgress>().TotalFillPercentage * 100f));
+        }
     }
 
     private static string Visibility(GameObject gameObject)

@@ -418,6 +418,7 @@ public class SceneBuilder
     private Toggle BindToggle(GameObject toggleObject, MonoBehaviour target, string method)
     {
         var toggle = toggleObject.AddComponent<Toggle>();
+        toggle.isOn = true;
         MethodInfo handler = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public);
         toggle.onValueChanged.AddListener(value => handler.Invoke(target, new object[] { value }));
         mBindings.Add(new Binding

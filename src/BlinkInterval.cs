@@ -1,6 +1,3 @@
-/// <summary>
-/// Seconds shown and seconds hidden in one blink.
-/// </summary>
 public struct BlinkInterval
 {
     public float on;

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Shows and hides blinking entities' sprites by their on and off intervals.
-/// </summary>
 public class BlinkSystem : Processor
 {
     private BlinkComponent mBlinkComponent;

@@ -1,9 +1,5 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// Packed storage of one component type: slots 0..count-1 are in use, and destroying a component
-/// moves the last slot into the freed one.
-/// </summary>
 public abstract class ComponentManager<T> where T : ComponentManager<T>
 {
     public struct Index

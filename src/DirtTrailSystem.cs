@@ -1,6 +1,3 @@
-/// <summary>
-/// Runs the dirt trail while its entity runs on the ground.
-/// </summary>
 public class DirtTrailSystem : Processor
 {
     private DirtTrailComponent mDirtTrailComponent;

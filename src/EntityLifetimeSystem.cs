@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Destroys entities whose lifetime has run out.
-/// </summary>
 public class EntityLifetimeSystem : Processor
 {
     private Scene mScene;

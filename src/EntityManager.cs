@@ -1,15 +1,12 @@
 using System.Collections.Generic;
 
-/// <summary>
-/// Hands out entities of one scene. Ids are never reused, so a stale handle never names a new
-/// entity.
-/// </summary>
 public class EntityManager
 {
     private const int CAPACITY = 1024;
 
     private Scene mScene;
     private HashSet<Entity> mEntities = new HashSet<Entity>();
+    // Ids are never reused, so a stale handle never names a new entity.
     private int mNextId = 1;
 
     public EntityManager(Scene scene)

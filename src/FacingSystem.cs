@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Turns entities so that they stand on the inside of the circle, heads towards the centre.
-/// </summary>
 public class FacingSystem : Processor
 {
     private FacingComponent mFacingComponent;
@@ -19,6 +16,7 @@ public class FacingSystem : Processor
         for (var i = new FacingComponent.Index(0); i < mFacingComponent.GetComponentCount(); ++i)
         {
             var positionIndex = mPositionComponent.GetComponentIndex(mFacingComponent.GetOwner(i));
+            // Stands the entity on the inside of the circle, head towards the centre.
             mFacingComponent.mRotations[i.Id] = mPositionComponent.mPositions[positionIndex.Id].x * Mathf.Rad2Deg + 90f;
         }
     }

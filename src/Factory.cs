@@ -1,10 +1,6 @@
 using Normerix;
 using UnityEngine;
 
-/// <summary>
-/// Creates the objects of a scene's entities from prefabs, and the entities that appear during a
-/// run: game elements, their indicators and projectiles, and the tutorial's player and obstacles.
-/// </summary>
 public class Factory : MonoBehaviour
 {
     private const float INDICATOR_SCALE = 0.1f;
@@ -42,6 +38,7 @@ public class Factory : MonoBehaviour
 
     /// <summary>
     /// Gives the player entity its object, with the animator, dirt trail and colliders it carries.
+    /// The world may still be hidden after the last level, so inactive parts are looked up too.
     /// </summary>
     public void AttachPlayerGameObject(Entity player, Vector2 scale)
     {
@@ -51,11 +48,11 @@ public class Factory : MonoBehaviour
 
         var animationComponent = mScene.GetComponent<PlayerAnimationComponent>();
         animationComponent.mAnimators[animationComponent.GetComponentIndex(player).Id] =
-            playerObject.GetComponentInChildren<Animator>();
+            playerObject.GetComponentInChildren<Animator>(true);
 
         var dirtTrailComponent = mScene.GetComponent<DirtTrailComponent>();
         dirtTrailComponent.mParticleSystems[dirtTrailComponent.GetComponentIndex(player).Id] =
-            playerObject.GetComponentInChildren<ParticleSystem>();
+            playerObject.GetComponentInChildren<ParticleSystem>(true);
     }
 
     public Entity CreateGameElement(GameElement element, int elementIndex, float angle)
@@ -220,7 +217,7 @@ public class Factory : MonoBehaviour
     {
         var positionComponent = mScene.GetComponent<PositionComponent>();
         positionComponent.mTransforms[positionComponent.GetComponentIndex(entity).Id] = gameObject.transform;
-        foreach (Collision collision in gameObject.GetComponentsInChildren<Collision>())
+        foreach (Collision collision in gameObject.GetComponentsInChildren<Collision>(true))
         {
             collision.Init(entity, mScene);
         }

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// The one finger the game reads: a tap or the mouse's first button.
-/// </summary>
 public class InputManager
 {
     private static InputManager smInstance = new InputManager();

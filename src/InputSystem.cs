@@ -1,6 +1,3 @@
-/// <summary>
-/// Turns the user's finger into jump requests of the entities that take input.
-/// </summary>
 public class InputSystem : Processor
 {
     private InputComponent mInputComponent;

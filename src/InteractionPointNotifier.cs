@@ -1,8 +1,5 @@
 using System;
 
-/// <summary>
-/// Tells the run that the interactive tutorial waits for the user, and that the user answered.
-/// </summary>
 public class InteractionPointNotifier
 {
     public event Action OnInteractionPointReached;

@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// The first level's prompts: when the player reaches a marked point the run waits, the label and
-/// tap animation show, and the user's tap lets the player jump and the run go on.
-/// </summary>
 public class InteractiveTutorialSystem : Processor
 {
     private const string PROMPT = "Tap to jump!";

@@ -1,10 +1,6 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// Starts jumps of grounded entities that ask for one, cuts a rising jump to its termination
-/// velocity when the request is let go, picks the raise or fall gravity, and notices landings.
-/// </summary>
 public class JumpSystem : Processor
 {
     public event Action<Entity> OnJump;

@@ -1,8 +1,5 @@
 using System;
 
-/// <summary>
-/// Kills a living player that touches an entity that kills.
-/// </summary>
 public class KillSystem : Processor
 {
     public event Action<PlayerDeathInfo> OnPlayerKilled;

@@ -1,17 +1,13 @@
 using Normerix;
 using UnityEngine;
 
-/// <summary>
-/// Builds a level from its definition: the player, and a spawner for every game element. The first
-/// level also marks where its interactive tutorial prompts the user.
-/// </summary>
 public class LevelBuilder
 {
     private const int TUTORIAL_LEVEL_INDEX = 0;
     /// <summary>
     /// How far before an element, in radians, the tutorial asks for the jump.
     /// </summary>
-    private const float TUTORIAL_POINT_LEAD = 0.45f;
+    private const float TUTORIAL_POINT_LEAD = 0.3f;
 
     private int mLevelIndex;
     private LevelData mLevelData;

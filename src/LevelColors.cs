@@ -1,10 +1,6 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// The level's palette: the map colour, the fill colour, the shadow, the unfilled line and the
-/// background.
-/// </summary>
 public class LevelColors
 {
     public event Action OnColorsChanged;

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// The filled arcs of the circle's line, kept merged and sorted in [0, 2π].
-/// </summary>
 public class LevelProgress
 {
     private const float FULL_CIRCLE = Mathf.PI * 2f;

@@ -1,6 +1,3 @@
-/// <summary>
-/// The circle the level is played on.
-/// </summary>
 public class LevelShape
 {
     private float mRadius = 1f;

@@ -2,10 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-/// <summary>
-/// Celebrates a won level: the win sound and music and the player's win animation, then the
-/// level-up sound, then it reports that the next level may follow.
-/// </summary>
 public class LevelTransition : MonoBehaviour
 {
     private const float WIN_DURATION = 1.5f;

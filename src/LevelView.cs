@@ -2,10 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Draws the level's circle into the offscreen texture: the shape, its line, the shadow and one
-/// radially filled image for each filled arc, in the level's colours.
-/// </summary>
 public class LevelView : MonoBehaviour
 {
     private const float FULL_CIRCLE = Mathf.PI * 2f;

@@ -1,6 +1,3 @@
-/// <summary>
-/// Fills the circle's line under line fillers from where they were last frame to where they are.
-/// </summary>
 public class LineFillerSystem : Processor
 {
     private LineFillerComponent mLineFillerComponent;

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Moves entities round the circle; an airborne jumper goes faster by its jump's speed factor.
-/// </summary>
 public class MovementSystem : Processor
 {
     private MovementComponent mMovementComponent;

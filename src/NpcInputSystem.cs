@@ -1,7 +1,3 @@
-/// <summary>
-/// Entities that jump by themselves hold their jump request, so they jump again each time the
-/// jump delay has passed after landing.
-/// </summary>
 public class NpcInputSystem : Processor
 {
     private NpcInputComponent mNpcInputComponent;

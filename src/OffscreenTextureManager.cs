@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Owns the texture the level's circle is drawn into, shown on the level shape's mesh.
-/// </summary>
 public class OffscreenTextureManager : MonoBehaviour
 {
     [SerializeField]

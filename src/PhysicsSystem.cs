@@ -1,9 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Moves entities towards the centre by their vertical velocity under their gravity, and stops them
-/// on the circle's line, which is the ground.
-/// </summary>
 public class PhysicsSystem : Processor
 {
     private PhysicsComponent mPhysicsComponent;

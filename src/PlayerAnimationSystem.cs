@@ -1,9 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Drives the player's Animator: jumping while in the air, and one of the death clips once the
-/// player dies. The death clip's end event resumes the run.
-/// </summary>
 public class PlayerAnimationSystem : Processor
 {
     private const string JUMPING_PARAMETER = "IsJumping";

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Places each entity's transform at its angle and distance from the centre, turned by its facing.
-/// </summary>
 public class PositioningSystem : Processor
 {
     private PositionComponent mPositionComponent;

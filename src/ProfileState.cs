@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// The player's progress, kept in PlayerPrefs.
-/// </summary>
 public static class ProfileState
 {
     private const string CURRENT_LEVEL_KEY = "currentLevel";

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Fires each cannon's projectiles at its shooting interval.
-/// </summary>
 public class ProjectileSpawnerSystem : Processor
 {
     private Factory mFactory;

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Moves projectiles and removes them once they have covered their distance.
-/// </summary>
 public class ProjectileSystem : Processor
 {
     private Scene mScene;

@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Once a spawned element is gone, arms its spawner again after the reappearance delay, as many
-/// times as the count says.
-/// </summary>
 public class ReappearanceSystem : Processor
 {
     private Scene mScene;

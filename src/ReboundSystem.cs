@@ -1,6 +1,3 @@
-/// <summary>
-/// Throws whatever touches a rebound element up by the element's rebound velocity.
-/// </summary>
 public class ReboundSystem : Processor
 {
     private ReboundComponent mReboundComponent;

@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// Offers to go on after a death by watching a rewarded video.
-/// </summary>
 public class RevivePopup : MonoBehaviour
 {
     private const string LOCATION = "revivePopup";

@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-/// <summary>
-/// Holds one world: shared objects keyed by type, component managers, and systems run in the
-/// order they were added.
-/// </summary>
 public class Scene
 {
     private Dictionary<Type, object> mObjects = new Dictionary<Type, object>();

@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// The user's sound, music and vibration switches, on by default and kept in PlayerPrefs.
-/// </summary>
 public static class Settings
 {
     private const string SOUND_KEY = "isSoundEnabled";

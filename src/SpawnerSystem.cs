@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Brings each game element in: after the spawner's delay the indicator blinks for its lifespan,
-/// then the element appears where it blinked.
-/// </summary>
 public class SpawnerSystem : Processor
 {
     private Scene mScene;

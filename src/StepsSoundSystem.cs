@@ -1,7 +1,3 @@
-/// <summary>
-/// Loops the steps sound while an entity runs on the ground. It runs on frozen frames too, where
-/// nothing moves, so the steps stop while the run waits.
-/// </summary>
 public class StepsSoundSystem : Processor
 {
     private StepsSoundComponent mStepsSoundComponent;

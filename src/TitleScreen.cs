@@ -1,10 +1,6 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// The title screen with its Play button. It comes back after a cancelled level and after the game
-/// is over.
-/// </summary>
 public class TitleScreen : MonoBehaviour
 {
     public event Action OnPlayButtonClicked;

@@ -28,9 +28,10 @@ public class GameRun
     public string PrefsFolder { get; } = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 
     /// <summary>
-    /// Runs one start of the game on the commands. beforeStart gets the run's Stubs assembly.
+    /// Runs one start of the game on the commands. beforeStart gets the run's Stubs assembly, and
+    /// a "test" line calls atTestLine with the run's Game assembly.
     /// </summary>
-    public string Play(string commands, Action<Assembly> beforeStart = null)
+    public string Play(string commands, Action<Assembly> beforeStart = null, Action<Assembly> atTestLine = null)
     {
         var context = new IsolatedContext();
         lock (smConsoleLock)
@@ -45,8 +46,26 @@ public class GameRun
                     beforeStart(context.LoadFromAssemblyName(new AssemblyName("Stubs")));
                 }
 
-                Type host = context.LoadFromAssemblyName(new AssemblyName("Host")).GetType("GameHost");
-                host.GetMethod("Run").Invoke(null, new object[] { new StringReader(commands), PrefsFolder });
+                Type hostType = context.LoadFromAssemblyName(new AssemblyName("Host")).GetType("GameHost");
+                object host = Activator.CreateInstance(hostType, PrefsFolder);
+                PropertyInfo isQuitRequested = context.LoadFromAssemblyName(new AssemblyName("Stubs"))
+                    .GetType("UnityEngine.EngineLoop").GetProperty("IsQuitRequested");
+                foreach (string line in commands.Split('\n'))
+                {
+                    if ((bool)isQuitRequested.GetValue(null))
+                    {
+                        break;
+                    }
+
+                    if (line == "test")
+                    {
+                        atTestLine(context.LoadFromAssemblyName(new AssemblyName("Game")));
+                    }
+                    else
+                    {
+                        hostType.GetMethod("Execute").Invoke(host, new object[] { line });
+                    }
+                }
             }
             finally
             {

@@ -1,115 +1,61 @@
-// Part of the publisher SDK stand-in: lets the game build and run without the real SDK.
+// Part of the publisher SDK stand-in: the SDK's entry point, and its services' single instances.
 using System;
 using System.IO;
 
-namespace TabTale.Plugins.PSDK
+namespace TabTale.Plugins.PSDK;
+
+public class PSDKMgr
 {
-    public class PSDKMgr
+    public static PSDKMgr Instance { get; } = new();
+
+    internal PsdkAdScreen AdScreen { get; } = new();
+
+    private readonly PsdkAppLifecycleManager mAppLifecycleManager = new();
+    private readonly PsdkBilling mBilling = new();
+    private readonly PsdkSocial mSocial = new();
+    private readonly PsdkBanners mBanners = new();
+    private readonly PsdkAnalytics mAnalytics = new();
+    private readonly PsdkRateUs mRateUs = new();
+    private readonly PsdkLocationManagerService mLocationManagerService = new();
+    private readonly PsdkRewardedAds mRewardedAds = new();
+
+    public bool Setup(object configuration, object language)
     {
-        private const string ASSET_FOLDER = "Data";
-        private const string ASSET_EXTENSION = ".json";
-
-        private static PSDKMgr smInstance;
-
-        private readonly PsdkAdScreen mAdScreen = new PsdkAdScreen();
-        private readonly PsdkAppLifecycleManager mAppLifecycleManager = new PsdkAppLifecycleManager();
-        private readonly PsdkBilling mBilling = new PsdkBilling();
-        private readonly PsdkSocial mSocial = new PsdkSocial();
-        private readonly PsdkBanners mBanners = new PsdkBanners();
-        private readonly PsdkAnalytics mAnalytics = new PsdkAnalytics();
-        private readonly PsdkRateUs mRateUs = new PsdkRateUs();
-        private readonly PsdkLocationManagerService mLocationManagerService;
-        private readonly PsdkRewardedAds mRewardedAds;
-
-        private PSDKMgr()
-        {
-            mLocationManagerService = new PsdkLocationManagerService(mAdScreen);
-            mRewardedAds = new PsdkRewardedAds(mAdScreen);
-        }
-
-        public static PSDKMgr Instance
-        {
-            get
-            {
-                if (smInstance == null)
-                {
-                    smInstance = new PSDKMgr();
-                }
-
-                return smInstance;
-            }
-        }
-
-        internal PsdkAdScreen AdScreen
-        {
-            get { return mAdScreen; }
-        }
-
-        public bool Setup(object configuration, object language)
-        {
-            Console.WriteLine("[PSDK] Setup");
-            return true;
-        }
-
-        public void AppIsReady()
-        {
-            Console.WriteLine("[PSDK] AppIsReady");
-            PsdkSingleton<PsdkEventSystem>.Instance.NotifyPsdkReady();
-        }
-
-        public PsdkAppLifecycleManager GetAppLifecycleManager()
-        {
-            return mAppLifecycleManager;
-        }
-
-        public PsdkBilling GetBilling()
-        {
-            return mBilling;
-        }
-
-        public PsdkSocial GetSocial()
-        {
-            return mSocial;
-        }
-
-        public PsdkBanners GetBannersService()
-        {
-            return mBanners;
-        }
-
-        public IPsdkLocationManagerService GetLocationManagerService()
-        {
-            return mLocationManagerService;
-        }
-
-        public PsdkAnalytics GetAnalyticsService()
-        {
-            return mAnalytics;
-        }
-
-        public PsdkRewardedAds GetRewardedAdsService()
-        {
-            return mRewardedAds;
-        }
-
-        public PsdkRateUs GetRateUs()
-        {
-            return mRateUs;
-        }
-
-        /// <summary>
-        /// Returns the text of Data/&lt;name&gt;.json next to the running app, or null when that file is
-        /// missing.
-        /// </summary>
-        public string GetAssetFile(string name)
-        {
-            string path = Path.Combine(AppContext.BaseDirectory, ASSET_FOLDER, name + ASSET_EXTENSION);
-            if (!File.Exists(path))
-            {
-                return null;
-            }
-
-            return File.ReadAllText(path);
-        }
+        Console.WriteLine("[PSDK] Setup");
+        return true;
     }
+
+    public void AppIsReady()
+    {
+        Console.WriteLine("[PSDK] AppIsReady");
+        PsdkSingleton<PsdkEventSystem>.Instance.NotifyPsdkReady();
+    }
+
+    public PsdkAppLifecycleManager GetAppLifecycleManager() => mAppLifecycleManager;
+
+    public PsdkBilling GetBilling() => mBilling;
+
+    public PsdkSocial GetSocial() => mSocial;
+
+    public PsdkBanners GetBannersService() => mBanners;
+
+    public IPsdkLocationManagerService GetLocationManagerService() => mLocationManagerService;
+
+    public PsdkAnalytics GetAnalyticsService() => mAnalytics;
+
+    public PsdkRewardedAds GetRewardedAdsService() => mRewardedAds;
+
+    public PsdkRateUs GetRateUs() => mRateUs;
+
+    // The text of Data/<name>.json next to the running app, or null when it is missing.
+    public string GetAssetFile(string name)
+    {
+        string path = Path.Combine(AppContext.BaseDirectory, "Data", name + ".json");
+        return File.Exists(path) ? File.ReadAllText(path) : null;
+    }
+}
+
+public static class PsdkSingleton<T> where T : class, new()
+{
+    public static T Instance { get; } = new();
 }

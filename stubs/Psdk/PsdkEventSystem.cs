@@ -1,135 +1,53 @@
-// Part of the publisher SDK stand-in: lets the game build and run without the real SDK.
+// Part of the publisher SDK stand-in: the events the SDK raises towards the game.
 using System;
 using System.Collections.Generic;
 
-namespace TabTale.Plugins.PSDK
+namespace TabTale.Plugins.PSDK;
+
+public enum AppLifeCycleResumeState
 {
-    /// <summary>
-    /// Events the SDK raises towards the game. Only the stand-in raises them, through the Notify
-    /// methods.
-    /// </summary>
-    public class PsdkEventSystem
-    {
-        public event Action onPsdkReady;
-        public event Action<AppLifeCycleResumeState> onResumeEvent;
-        public event Action<bool> pauseGameMusicEvent;
-// Every location counts as loaded from the start, so the stand-in never raises this event.
+    ResumeWithNoRestart,
+    ResumeWithRestart,
+}
+
+public class PsdkEventSystem
+{
+    public event Action onPsdkReady;
+    public event Action<AppLifeCycleResumeState> onResumeEvent;
+    public event Action<bool> pauseGameMusicEvent;
+// Every location counts as loaded from the start, so this is never raised.
 #pragma warning disable CS0067
-        public event Action<string, long> onLocationLoadedEvent;
+    public event Action<string, long> onLocationLoadedEvent;
 #pragma warning restore CS0067
-        public event Action<string, long> onShownEvent;
-        public event Action<string, long> onClosedEvent;
-        public event Action<string, Dictionary<string, object>> OnRequestEngagementCompleteEvent;
-        /// <summary>
-        /// Raised with the item id for each item a purchase or a restore makes the player's.
-        /// </summary>
-        public event Action<string> onPurchaseCompleteEvent;
-        public event Action<string> onPurchaseFailedEvent;
-        /// <summary>
-        /// True when the restore brought back at least one owned item.
-        /// </summary>
-        public event Action<bool> onRestorePurchasesCompleteEvent;
-        public event Action onSocialLoggedInEvent;
-        public event Action onSocialLoggedOutEvent;
-        /// <summary>
-        /// True when the rewarded video was watched to the end.
-        /// </summary>
-        public event Action<bool> onRewardedAdClosedEvent;
+    public event Action<string, long> onShownEvent;
+    public event Action<string, long> onClosedEvent;
+    public event Action<string, Dictionary<string, object>> OnRequestEngagementCompleteEvent;
+    public event Action<string> onPurchaseCompleteEvent;
+    public event Action<bool> onRestorePurchasesCompleteEvent;
+    public event Action onSocialLoggedInEvent;
+    public event Action onSocialLoggedOutEvent;
+    public event Action<bool> onRewardedAdClosedEvent;
 
-        internal void NotifyPsdkReady()
-        {
-            if (onPsdkReady != null)
-            {
-                onPsdkReady();
-            }
-        }
+    internal void NotifyPsdkReady() => onPsdkReady?.Invoke();
 
-        internal void NotifyResume(AppLifeCycleResumeState resumeState)
-        {
-            if (onResumeEvent != null)
-            {
-                onResumeEvent(resumeState);
-            }
-        }
+    internal void NotifyResume(AppLifeCycleResumeState resumeState) => onResumeEvent?.Invoke(resumeState);
 
-        internal void NotifyPauseGameMusic(bool isPaused)
-        {
-            if (pauseGameMusicEvent != null)
-            {
-                pauseGameMusicEvent(isPaused);
-            }
-        }
+    internal void NotifyPauseGameMusic(bool isPaused) => pauseGameMusicEvent?.Invoke(isPaused);
 
-        internal void NotifyShown(string location, long attributes)
-        {
-            if (onShownEvent != null)
-            {
-                onShownEvent(location, attributes);
-            }
-        }
+    internal void NotifyShown(string location) => onShownEvent?.Invoke(location, 0);
 
-        internal void NotifyClosed(string location, long attributes)
-        {
-            if (onClosedEvent != null)
-            {
-                onClosedEvent(location, attributes);
-            }
-        }
+    internal void NotifyClosed(string location) => onClosedEvent?.Invoke(location, 0);
 
-        internal void NotifyRequestEngagementComplete(string decisionPoint, Dictionary<string, object> response)
-        {
-            if (OnRequestEngagementCompleteEvent != null)
-            {
-                OnRequestEngagementCompleteEvent(decisionPoint, response);
-            }
-        }
+    internal void NotifyRequestEngagementComplete(string decisionPoint, Dictionary<string, object> response) =>
+        OnRequestEngagementCompleteEvent?.Invoke(decisionPoint, response);
 
-        internal void NotifyPurchaseComplete(string itemId)
-        {
-            if (onPurchaseCompleteEvent != null)
-            {
-                onPurchaseCompleteEvent(itemId);
-            }
-        }
+    internal void NotifyPurchaseComplete(string itemId) => onPurchaseCompleteEvent?.Invoke(itemId);
 
-        internal void NotifyPurchaseFailed(string itemId)
-        {
-            if (onPurchaseFailedEvent != null)
-            {
-                onPurchaseFailedEvent(itemId);
-            }
-        }
+    internal void NotifyRestorePurchasesComplete(bool hasRestoredAny) => onRestorePurchasesCompleteEvent?.Invoke(hasRestoredAny);
 
-        internal void NotifyRestorePurchasesComplete(bool success)
-        {
-            if (onRestorePurchasesCompleteEvent != null)
-            {
-                onRestorePurchasesCompleteEvent(success);
-            }
-        }
+    internal void NotifySocialLoggedIn() => onSocialLoggedInEvent?.Invoke();
 
-        internal void NotifySocialLoggedIn()
-        {
-            if (onSocialLoggedInEvent != null)
-            {
-                onSocialLoggedInEvent();
-            }
-        }
+    internal void NotifySocialLoggedOut() => onSocialLoggedOutEvent?.Invoke();
 
-        internal void NotifySocialLoggedOut()
-        {
-            if (onSocialLoggedOutEvent != null)
-            {
-                onSocialLoggedOutEvent();
-            }
-        }
-
-        internal void NotifyRewardedAdClosed(bool hasWatchedToEnd)
-        {
-            if (onRewardedAdClosedEvent != null)
-            {
-                onRewardedAdClosedEvent(hasWatchedToEnd);
-            }
-        }
-    }
+    internal void NotifyRewardedAdClosed(bool hasWatchedToEnd) => onRewardedAdClosedEvent?.Invoke(hasWatchedToEnd);
 }

@@ -1,51 +1,43 @@
-// Part of the Unity engine stand-in: application-wide settings and requests, printed to the console.
+// Part of the Unity engine stand-in: the application, the device and its screen.
 using System;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public static class Application
 {
-    public static class Application
+    internal static bool smIsInternetReachable = true;
+
+    public static int targetFrameRate { get; set; }
+
+    public static NetworkReachability internetReachability =>
+        smIsInternetReachable ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+
+    // Nothing stops: EngineLoop.IsQuitRequested tells the host.
+    public static void Quit()
     {
-        private static int smTargetFrameRate = -1;
-        private static bool smIsInternetReachable = true;
-
-        public static int targetFrameRate
-        {
-            get { return smTargetFrameRate; }
-            set { smTargetFrameRate = value; }
-        }
-
-        /// <summary>
-        /// Wi-Fi when reachable. EngineLoop.SetInternetReachable switches it.
-        /// </summary>
-        public static NetworkReachability internetReachability =>
-            smIsInternetReachable ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
-
-        /// <summary>
-        /// The game is an Android build.
-        /// </summary>
-        public static RuntimePlatform platform => RuntimePlatform.Android;
-
-        public static bool isEditor => false;
-
-        public static bool isMobilePlatform => true;
-
-        /// <summary>
-        /// Nothing stops: the request is recorded in EngineLoop.IsQuitRequested for the host.
-        /// </summary>
-        public static void Quit()
-        {
-            EngineLoop.IsQuitRequested = true;
-            Console.Out.WriteLine("[Application] Quit");
-        }
-
-        public static void OpenURL(string url)
-        {
-            Console.Out.WriteLine("[Application] OpenURL " + url);
-        }
-
-        internal static void SetInternetReachable(bool isReachable)
-        {
-            smIsInternetReachable = isReachable;
-        }
+        EngineLoop.IsQuitRequested = true;
+        Console.Out.WriteLine("[Application] Quit");
     }
+
+    public static void OpenURL(string url) => Console.Out.WriteLine("[Application] OpenURL " + url);
+}
+
+public enum NetworkReachability
+{
+    NotReachable,
+    ReachableViaLocalAreaNetwork = 2,
+}
+
+public static class Handheld
+{
+    public static void Vibrate() => Console.Out.WriteLine("[Handheld] Vibrate");
+}
+
+public static class Screen
+{
+    public static int width => 1080;
+
+    public static int height => 1920;
+
+    public static float dpi => 160f;
 }

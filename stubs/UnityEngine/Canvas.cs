@@ -1,14 +1,12 @@
-// Part of the Unity engine stand-in: a UI canvas; only its scale factor matters here.
-namespace UnityEngine
-{
-    public sealed class Canvas : Behaviour
-    {
-        private float mScaleFactor = 1f;
+// Part of the Unity engine stand-in: a UI canvas, and text layout results.
+namespace UnityEngine;
 
-        public float scaleFactor
-        {
-            get { return mScaleFactor; }
-            set { mScaleFactor = value; }
-        }
-    }
+public sealed class Canvas : Behaviour
+{
+    public float scaleFactor { get; set; } = 1f;
+}
+
+public sealed class TextGenerator
+{
+    public int fontSizeUsedForBestFit { get; internal set; }
 }

@@ -1,112 +1,43 @@
-// Part of the Unity engine stand-in: conversions between colours and HTML colour strings.
+// Part of the Unity engine stand-in: parses HTML colour strings.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public static class ColorUtility
 {
-    public static class ColorUtility
+    private static readonly string[] NAMED_COLORS =
+        ("red FF0000 cyan 00FFFF blue 0000FF darkblue 0000A0 lightblue ADD8E6 purple 800080 yellow FFFF00 lime 00FF00 " +
+         "fuchsia FF00FF white FFFFFF silver C0C0C0 grey 808080 black 000000 orange FFA500 brown A52A2A maroon 800000 " +
+         "green 008000 olive 808000 navy 000080 teal 008080 aqua 00FFFF magenta FF00FF").Split(' ');
+
+    public static bool TryParseHtmlString(string htmlString, out Color color)
     {
-        private static readonly Dictionary<string, string> NAMED_COLORS =
-            new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
-            {
-                { "red", "FF0000" },
-                { "cyan", "00FFFF" },
-                { "blue", "0000FF" },
-                { "darkblue", "0000A0" },
-                { "lightblue", "ADD8E6" },
-                { "purple", "800080" },
-                { "yellow", "FFFF00" },
-                { "lime", "00FF00" },
-                { "fuchsia", "FF00FF" },
-                { "white", "FFFFFF" },
-                { "silver", "C0C0C0" },
-                { "grey", "808080" },
-                { "black", "000000" },
-                { "orange", "FFA500" },
-                { "brown", "A52A2A" },
-                { "maroon", "800000" },
-                { "green", "008000" },
-                { "olive", "808000" },
-                { "navy", "000080" },
-                { "teal", "008080" },
-                { "aqua", "00FFFF" },
-                { "magenta", "FF00FF" },
-            };
-
-        /// <summary>
-        /// Accepts #RGB, #RGBA, #RRGGBB, #RRGGBBAA (case-insensitive) and the named colours. A
-        /// failed parse gives transparent black and false.
-        /// </summary>
-        public static bool TryParseHtmlString(string htmlString, out Color color)
+        color = Color.clear;
+        if (string.IsNullOrEmpty(htmlString))
         {
-            color = new Color(0f, 0f, 0f, 0f);
-            if (string.IsNullOrEmpty(htmlString))
-            {
-                return false;
-            }
-
-            string hex;
-            if (htmlString[0] == '#')
-            {
-                hex = htmlString.Substring(1);
-                if (hex.Length == 3 || hex.Length == 4)
-                {
-                    char[] doubled = new char[hex.Length * 2];
-                    for (int i = 0; i < hex.Length; i++)
-                    {
-                        doubled[i * 2] = hex[i];
-                        doubled[i * 2 + 1] = hex[i];
-                    }
-
-                    hex = new string(doubled);
-                }
-            }
-            else if (!NAMED_COLORS.TryGetValue(htmlString, out hex))
-            {
-                return false;
-            }
-
-            if (hex.Length == 6)
-            {
-                hex += "FF";
-            }
-
-            if (hex.Length != 8)
-            {
-                return false;
-            }
-
-            byte[] channels = new byte[4];
-            for (int i = 0; i < 4; i++)
-            {
-                if (!byte.TryParse(hex.AsSpan(i * 2, 2), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture,
-                                   out channels[i]))
-                {
-                    return false;
-                }
-            }
-
-            color = new Color(channels[0] / 255f, channels[1] / 255f, channels[2] / 255f, channels[3] / 255f);
-            return true;
+            return false;
         }
 
-        /// <summary>
-        /// Uppercase hex without '#', for example "FF8000".
-        /// </summary>
-        public static string ToHtmlStringRGB(Color color)
+        string hex = htmlString.Substring(1);
+        if (htmlString[0] != '#')
         {
-            return ToByte(color.r).ToString("X2") + ToByte(color.g).ToString("X2") + ToByte(color.b).ToString("X2");
+            int index = Array.FindIndex(NAMED_COLORS, name => name.Equals(htmlString, StringComparison.OrdinalIgnoreCase));
+            hex = index % 2 == 0 ? NAMED_COLORS[index + 1] : string.Empty;
+        }
+        else if (hex.Length == 3 || hex.Length == 4)
+        {
+            hex = string.Concat(hex.Select(digit => new string(digit, 2)));
         }
 
-        public static string ToHtmlStringRGBA(Color color)
+        hex += hex.Length == 6 ? "FF" : string.Empty;
+        if (hex.Length != 8 || !uint.TryParse(hex, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out uint value))
         {
-            return ToHtmlStringRGB(color) + ToByte(color.a).ToString("X2");
+            return false;
         }
 
-        private static byte ToByte(float channel)
-        {
-            return (byte)Math.Round(Mathf.Clamp01(channel) * 255f);
-        }
+        color = new Color((value >> 24) / 255f, (value >> 16 & 255) / 255f, (value >> 8 & 255) / 255f, (value & 255) / 255f);
+        return true;
     }
 }

@@ -1,107 +1,52 @@
 // Part of the Unity engine stand-in: the base of everything attached to a GameObject.
-using System;
+namespace UnityEngine;
 
-namespace UnityEngine
+public class Component : Object
 {
-    public class Component : Object
+    internal GameObject mGameObject;
+
+    public GameObject gameObject => mGameObject;
+
+    public Transform transform => mGameObject.mTransform;
+
+    public override string name
     {
-        internal GameObject mGameObject;
-        internal long mCreationOrder;
+        get { return mGameObject.name; }
+        set { mGameObject.name = value; }
+    }
 
-        public GameObject gameObject => mGameObject;
+    public T GetComponent<T>() => mGameObject.GetComponent<T>();
 
-        public Transform transform => mGameObject?.mTransform;
+    public T[] GetComponentsInChildren<T>(bool includeInactive = false) => mGameObject.GetComponentsInChildren<T>(includeInactive);
 
-        /// <summary>
-        /// A component shares its GameObject's name.
-        /// </summary>
-        internal override string GetName()
+    internal virtual void OnLeftActiveScene()
+    {
+    }
+
+    // Resets, on a copy, engine state the original must not share.
+    internal virtual void OnCloned()
+    {
+    }
+}
+
+public class Behaviour : Component
+{
+    internal bool mEnabled = true;
+
+    public bool enabled
+    {
+        get { return mEnabled; }
+        set
         {
-            return mGameObject is null ? base.GetName() : mGameObject.name;
-        }
-
-        internal override void SetName(string value)
-        {
-            if (mGameObject is null)
+            if (mEnabled != value)
             {
-                base.SetName(value);
-            }
-            else
-            {
-                mGameObject.name = value;
+                mEnabled = value;
+                OnEnabledChanged();
             }
         }
+    }
 
-        public string tag
-        {
-            get { return mGameObject.tag; }
-            set { mGameObject.tag = value; }
-        }
-
-        public bool CompareTag(string tagName)
-        {
-            return mGameObject.CompareTag(tagName);
-        }
-
-        public T GetComponent<T>()
-        {
-            return mGameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return mGameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return mGameObject.GetComponents<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return mGameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return mGameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            mGameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            mGameObject.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            mGameObject.SendMessage(methodName, options);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            mGameObject.SendMessage(methodName, value, options);
-        }
-
-        /// <summary>
-        /// Called on each component of a hierarchy that stops being part of the active scene
-        /// (deactivated, destroyed, or marked as an asset).
-        /// </summary>
-        internal virtual void OnLeftActiveScene()
-        {
-        }
-
-        /// <summary>
-        /// Called on each component copy made by Instantiate, after its fields were copied and
-        /// remapped, to reset the engine state that must not be shared with the original.
-        /// </summary>
-        internal virtual void OnCloned()
-        {
-        }
+    internal virtual void OnEnabledChanged()
+    {
     }
 }

@@ -1,218 +1,99 @@
-// Part of the Unity engine stand-in: Awake/OnEnable/OnDisable/OnDestroy as objects come, go and change state.
+// Part of the Unity engine stand-in: Awake, OnEnable, OnDisable and OnDestroy as objects change state.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+internal static class LifeCycle
 {
-    internal static class LifeCycle
+    internal static void EnsureAwakeAndEnabled(MonoBehaviour behaviour)
     {
-        /// <summary>
-        /// Awake (once) and then OnEnable, for a behaviour on an active scene object. Does nothing
-        /// for inactive, asset or destroyed ones; safe to call again.
-        /// </summary>
-        internal static void EnsureAwakeAndEnabled(MonoBehaviour behaviour)
+        if (!behaviour.mHasAwoken && !behaviour.mIsDestroyed && behaviour.mGameObject.IsLive)
         {
-            if (behaviour.mIsDestroyed || !behaviour.mGameObject.IsLive)
-            {
-                return;
-            }
-
-            if (!behaviour.mHasAwoken)
-            {
-                behaviour.mHasAwoken = true;
-                ScriptMethods.InvokeMessage(behaviour, "Awake");
-                if (behaviour.mIsDestroyed || !behaviour.mGameObject.IsLive)
-                {
-                    return;
-                }
-            }
-
-            if (behaviour.mEnabled && !behaviour.mIsEnableCalled)
-            {
-                behaviour.mIsEnableCalled = true;
-                ScriptMethods.InvokeMessage(behaviour, "OnEnable");
-            }
+            behaviour.mHasAwoken = true;
+            ScriptMethods.InvokeMessage(behaviour, "Awake");
         }
 
-        /// <summary>
-        /// Runs after anything that may have moved the object (and its children) into or out of
-        /// the active scene.
-        /// </summary>
-        internal static void OnLiveChanged(GameObject root, bool wasLive, bool isLive)
+        if (behaviour.mEnabled && !behaviour.mIsEnableCalled && !behaviour.mIsDestroyed && behaviour.mGameObject.IsLive)
         {
-            if (wasLive && !isLive)
-            {
-                Deactivate(root);
-            }
-            else if (!wasLive && isLive && !EngineLoop.IsLoadingScene)
-            {
-                Activate(root);
-            }
+            behaviour.mIsEnableCalled = true;
+            ScriptMethods.InvokeMessage(behaviour, "OnEnable");
         }
+    }
 
-        internal static void Activate(GameObject root)
+    internal static void OnLiveChanged(GameObject root, bool wasLive)
+    {
+        if (wasLive && !root.IsLive)
         {
-            List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-            foreach (GameObject gameObject in CollectActiveSubtree(root))
-            {
-                foreach (Component component in gameObject.mComponents)
-                {
-                    if (component is MonoBehaviour behaviour)
-                    {
-                        behaviours.Add(behaviour);
-                    }
-                }
-            }
-
-            foreach (MonoBehaviour behaviour in behaviours)
-            {
-                EnsureAwakeAndEnabled(behaviour);
-            }
+            Deactivate(root);
         }
-
-        /// <summary>
-        /// Engine components react first (trigger exits, animator events cancelled), then the
-        /// scripts get OnDisable and lose their coroutines.
-        /// </summary>
-        internal static void Deactivate(GameObject root)
+        else if (!wasLive && root.IsLive && !EngineLoop.smIsLoadingScene)
         {
-            List<Component> components = new List<Component>();
-            foreach (GameObject gameObject in CollectActiveSubtree(root))
-            {
-                components.AddRange(gameObject.mComponents);
-            }
-
-            foreach (Component component in components)
-            {
-                if (!(component is MonoBehaviour) && !component.mIsDestroyed)
-                {
-                    component.OnLeftActiveScene();
-                }
-            }
-
-            foreach (Component component in components)
-            {
-                if (component is MonoBehaviour && !component.mIsDestroyed)
-                {
-                    component.OnLeftActiveScene();
-                }
-            }
+            Array.ForEach(Components(root).OfType<MonoBehaviour>().ToArray(), EnsureAwakeAndEnabled);
         }
+    }
 
-        /// <summary>
-        /// The root, then depth first (parents before children, children in order) every
-        /// descendant whose own activeSelf is true.
-        /// </summary>
-        private static List<GameObject> CollectActiveSubtree(GameObject root)
+    // Engine components first (trigger exits), then the scripts.
+    private static void Deactivate(GameObject root)
+    {
+        foreach (Component component in Components(root).OrderBy(component => component is MonoBehaviour).Where(component => !component.mIsDestroyed))
         {
-            List<GameObject> result = new List<GameObject>();
-            CollectSubtree(root, true, result);
-            return result;
+            component.OnLeftActiveScene();
         }
+    }
 
-        /// <summary>
-        /// Depth first, parents before children. With onlyActiveSelf, branches whose own
-        /// activeSelf is false are skipped (the root is always included).
-        /// </summary>
-        internal static void CollectSubtree(GameObject current, bool onlyActiveSelf, List<GameObject> result)
+    // With onlyActive, inactive branches below the root are left out.
+    internal static List<GameObject> Subtree(GameObject root, bool onlyActive) =>
+        root.mTransform.mChildren.Where(child => !onlyActive || child.mGameObject.mActiveSelf).SelectMany(child => Subtree(child.mGameObject, onlyActive)).Prepend(root).ToList();
+
+    private static Component[] Components(GameObject root) => Subtree(root, true).SelectMany(gameObject => gameObject.mComponents).ToArray();
+
+    internal static void DestroyNow(Object target)
+    {
+        if (target is GameObject root && !root.mIsDestroyed)
         {
-            result.Add(current);
-            foreach (Transform child in current.mTransform.mChildren)
-            {
-                if (!onlyActiveSelf || child.mGameObject.mActiveSelf)
-                {
-                    CollectSubtree(child.mGameObject, onlyActiveSelf, result);
-                }
-            }
-        }
-
-        /// <summary>
-        /// The hierarchy is disabled first, then every behaviour that had Awake gets OnDestroy,
-        /// then everything is marked destroyed and leaves its parent.
-        /// </summary>
-        internal static void DestroyGameObjectNow(GameObject root)
-        {
-            if (root.mIsDestroyed)
-            {
-                return;
-            }
-
             if (root.IsLive)
             {
                 Deactivate(root);
             }
 
-            List<GameObject> all = new List<GameObject>();
-            CollectSubtree(root, false, all);
-
+            List<GameObject> all = Subtree(root, false);
+            Array.ForEach(all.SelectMany(gameObject => gameObject.mComponents).ToArray(), Finish);
+            root.mTransform.mParent?.mChildren.Remove(root.mTransform);
+            root.mTransform.mParent = null;
             foreach (GameObject gameObject in all)
             {
-                foreach (Component component in gameObject.mComponents.ToArray())
-                {
-                    if (component is MonoBehaviour behaviour)
-                    {
-                        CoroutineScheduler.StopAll(behaviour);
-                        if (behaviour.mHasAwoken && !behaviour.mIsDestroyed)
-                        {
-                            ScriptMethods.InvokeMessage(behaviour, "OnDestroy");
-                        }
-                    }
-                }
-            }
-
-            Transform rootTransform = root.mTransform;
-            if (!(rootTransform.mParent is null))
-            {
-                EngineLoop.RemoveReference(rootTransform.mParent.mChildren, rootTransform);
-                rootTransform.mParent = null;
-            }
-
-            foreach (GameObject gameObject in all)
-            {
-                foreach (Component component in gameObject.mComponents)
-                {
-                    if (!component.mIsDestroyed)
-                    {
-                        component.mIsDestroyed = true;
-                        EngineLoop.UnregisterComponent(component);
-                    }
-                }
-
+                gameObject.mComponents.ForEach(component => component.mIsDestroyed = true);
                 gameObject.mIsDestroyed = true;
-                EngineLoop.UnregisterGameObject(gameObject);
             }
+
+            EngineLoop.smGameObjects.RemoveAll(gameObject => gameObject.mIsDestroyed);
         }
-
-        internal static void DestroyComponentNow(Component component)
+        else if (target is Component component && !component.mIsDestroyed)
         {
-            if (component.mIsDestroyed)
-            {
-                return;
-            }
-
-            if (component is Transform)
-            {
-                Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
-                return;
-            }
-
-            GameObject owner = component.mGameObject;
-            if (owner.IsLive)
+            if (component.mGameObject.IsLive)
             {
                 component.OnLeftActiveScene();
             }
 
-            if (component is MonoBehaviour script)
-            {
-                CoroutineScheduler.StopAll(script);
-                if (script.mHasAwoken)
-                {
-                    ScriptMethods.InvokeMessage(script, "OnDestroy");
-                }
-            }
+            Finish(component);
+            component.mGameObject.mComponents.Remove(component);
+        }
 
-            EngineLoop.RemoveReference(owner.mComponents, component);
-            component.mIsDestroyed = true;
-            EngineLoop.UnregisterComponent(component);
+        target.mIsDestroyed = true;
+        EngineLoop.smComponents.RemoveAll(component => component.mIsDestroyed);
+    }
+
+    private static void Finish(Component component)
+    {
+        if (component is MonoBehaviour behaviour)
+        {
+            CoroutineScheduler.StopAll(behaviour);
+            if (behaviour.mHasAwoken && !behaviour.mIsDestroyed)
+            {
+                ScriptMethods.InvokeMessage(behaviour, "OnDestroy");
+            }
         }
     }
 }

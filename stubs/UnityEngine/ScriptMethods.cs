@@ -1,156 +1,62 @@
-// Part of the Unity engine stand-in: finds script methods by name (cached per type) and calls them safely.
+// Part of the Unity engine stand-in: finds script methods by name and calls them safely.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+internal static class ScriptMethods
 {
-    internal static class ScriptMethods
+    private static readonly Dictionary<(Type, string, Type), MethodInfo> smCache = new();
+
+    // Prefers a method taking the argument; logs exceptions. Returns whether the method exists.
+    internal static bool InvokeMessage(object target, string methodName, object argument = null)
     {
-        private const BindingFlags DECLARED_INSTANCE_METHODS =
-            BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-
-        /// <summary>
-        /// Stands for "called without an argument" in the cache key.
-        /// </summary>
-        private static readonly Type NO_ARGUMENT = typeof(void);
-
-        /// <summary>
-        /// Stands for "called with a null argument" in the cache key.
-        /// </summary>
-        private static readonly Type NULL_ARGUMENT = typeof(DBNull);
-
-        private static readonly Dictionary<(Type, string, Type), MethodInfo> smCache =
-            new Dictionary<(Type, string, Type), MethodInfo>();
-
-        /// <summary>
-        /// Calls a parameterless method by name if the object's type has one. Exceptions are
-        /// logged, not thrown. Returns whether the method exists.
-        /// </summary>
-        internal static bool InvokeMessage(object target, string methodName)
+        (Type, string, Type) key = (target.GetType(), methodName, argument?.GetType());
+        if (!smCache.TryGetValue(key, out MethodInfo method))
         {
-            MethodInfo method = Find(target.GetType(), methodName, NO_ARGUMENT);
-            if (method == null)
-            {
-                return false;
-            }
-
-            InvokeGuarded(method, target, null);
-            return true;
+            smCache[key] = method = Find(key.Item1, methodName, key.Item3) ?? Find(key.Item1, methodName, null);
         }
 
-        /// <summary>
-        /// Calls a one-argument method whose parameter accepts the value, or else a parameterless
-        /// one of the same name.
-        /// </summary>
-        internal static bool InvokeMessage(object target, string methodName, object argument)
+        try
         {
-            Type argumentType = argument == null ? NULL_ARGUMENT : argument.GetType();
-            MethodInfo method = Find(target.GetType(), methodName, argumentType);
-            if (method != null)
-            {
-                InvokeGuarded(method, target, new[] { argument });
-                return true;
-            }
-
-            return InvokeMessage(target, methodName);
+            method?.Invoke(target, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 0 ? null : new[] { argument }, null);
+        }
+        catch (Exception exception)
+        {
+            Debug.LogException(exception);
         }
 
-        internal static bool HasMessage(Type type, string methodName)
+        return method != null;
+    }
+
+    // Also to disabled scripts.
+    internal static bool Broadcast(GameObject target, string methodName, object argument)
+    {
+        bool isReceived = false;
+        foreach (Component component in target.mComponents.ToArray())
         {
-            return Find(type, methodName, NO_ARGUMENT) != null;
+            isReceived |= component is MonoBehaviour && !component.mIsDestroyed && InvokeMessage(component, methodName, argument);
         }
 
-        internal static void SendMessage(GameObject target, string methodName, object value, bool hasValue,
-                                         SendMessageOptions options)
+        return isReceived;
+    }
+
+    private static MethodInfo Find(Type type, string methodName, Type argumentType)
+    {
+        for (; type != typeof(object); type = type.BaseType)
         {
-            if (target.mIsDestroyed || !target.activeInHierarchy)
+            MethodInfo found = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                .FirstOrDefault(method => method.Name == methodName && !method.IsGenericMethodDefinition &&
+                                          (argumentType == null ? method.GetParameters().Length == 0 :
+                                           method.GetParameters() is [var parameter] && parameter.ParameterType.IsAssignableFrom(argumentType)));
+            if (found != null)
             {
-                return;
-            }
-
-            bool isReceived = false;
-            foreach (Component component in target.mComponents.ToArray())
-            {
-                if (!(component is MonoBehaviour behaviour) || behaviour.mIsDestroyed)
-                {
-                    continue;
-                }
-
-                bool isCalled = hasValue
-                    ? InvokeMessage(behaviour, methodName, value)
-                    : InvokeMessage(behaviour, methodName);
-                isReceived |= isCalled;
-            }
-
-            if (!isReceived && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+                return found;
             }
         }
 
-        private static MethodInfo Find(Type type, string methodName, Type argumentType)
-        {
-            (Type, string, Type) key = (type, methodName, argumentType);
-            if (smCache.TryGetValue(key, out MethodInfo cached))
-            {
-                return cached;
-            }
-
-            MethodInfo found = null;
-            for (Type current = type; current != null && current != typeof(object) && found == null;
-                 current = current.BaseType)
-            {
-                foreach (MethodInfo method in current.GetMethods(DECLARED_INSTANCE_METHODS))
-                {
-                    if (method.Name == methodName && !method.IsGenericMethodDefinition &&
-                        Accepts(method.GetParameters(), argumentType))
-                    {
-                        found = method;
-                        break;
-                    }
-                }
-            }
-
-            smCache[key] = found;
-            return found;
-        }
-
-        private static bool Accepts(ParameterInfo[] parameters, Type argumentType)
-        {
-            if (argumentType == NO_ARGUMENT)
-            {
-                return parameters.Length == 0;
-            }
-
-            if (parameters.Length != 1)
-            {
-                return false;
-            }
-
-            Type parameterType = parameters[0].ParameterType;
-            if (argumentType == NULL_ARGUMENT)
-            {
-                return !parameterType.IsValueType || Nullable.GetUnderlyingType(parameterType) != null;
-            }
-
-            return parameterType.IsAssignableFrom(argumentType);
-        }
-
-        /// <summary>
-        /// A game callback that throws is reported like Unity's console does, and the caller goes
-        /// on.
-        /// </summary>
-        private static void InvokeGuarded(MethodInfo method, object target, object[] arguments)
-        {
-            try
-            {
-                method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, arguments, null);
-            }
-            catch (Exception exception)
-            {
-                Debug.LogException(exception);
-            }
-        }
+        return null;
     }
 }

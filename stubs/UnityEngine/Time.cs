@@ -1,37 +1,31 @@
-// Part of the Unity engine stand-in: frame time, advanced only by EngineLoop.RunFrame.
-namespace UnityEngine
+// Part of the Unity engine stand-in: frame time, advanced by EngineLoop.RunFrame, and seeded random numbers.
+namespace UnityEngine;
+
+public static class Time
 {
-    public static class Time
+    // A double, so long runs stay exact.
+    internal static double smTime;
+    internal static int smFrameCount;
+
+    public static float time => (float)smTime;
+
+    public static float deltaTime { get; private set; }
+
+    public static float realtimeSinceStartup => (float)smTime;
+
+    internal static void Advance(float delta)
     {
-        private static double smTime;
-        private static float smDeltaTime;
-        private static int smFrameCount;
-
-        /// <summary>
-        /// Seconds of frame time since the start. Kept as a double inside so long runs stay exact.
-        /// </summary>
-        public static float time => (float)smTime;
-
-        public static float deltaTime => smDeltaTime;
-
-        public static float unscaledDeltaTime => smDeltaTime;
-
-        public static float unscaledTime => (float)smTime;
-
-        /// <summary>
-        /// Driven by frames too, not by the wall clock, so runs repeat exactly.
-        /// </summary>
-        public static float realtimeSinceStartup => (float)smTime;
-
-        public static int frameCount => smFrameCount;
-
-        internal static double PreciseTime => smTime;
-
-        internal static void Advance(float deltaTime)
-        {
-            smFrameCount++;
-            smDeltaTime = deltaTime;
-            smTime += deltaTime;
-        }
+        smFrameCount++;
+        deltaTime = delta;
+        smTime += delta;
     }
+}
+
+public static class Random
+{
+    private static readonly System.Random smGenerator = new(12345);
+
+    public static int Range(int minInclusive, int maxExclusive) => maxExclusive <= minInclusive ? minInclusive : smGenerator.Next(minInclusive, maxExclusive);
+
+    public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)smGenerator.NextDouble() * (maxInclusive - minInclusive);
 }

@@ -1,219 +1,136 @@
-// Part of the Unity engine stand-in: position, rotation, scale and the parent-child hierarchy.
-using System.Collections;
+// Part of the Unity engine stand-in: position, rotation, scale, the hierarchy, and UI rectangles.
 using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+// World values compose as position + rotation * (scale * local): exact for uniform scale.
+public class Transform : Component
 {
-    /// <summary>
-    /// World values compose along the parent chain as position + rotation * (scale * local),
-    /// which is exact for uniform scale and close enough for 2D.
-    /// </summary>
-    public class Transform : Component, IEnumerable
+    internal Vector3 mLocalPosition;
+    internal Transform mParent;
+    internal List<Transform> mChildren = new();
+
+    public virtual Vector3 localPosition
     {
-        internal Vector3 mLocalPosition;
-        internal Quaternion mLocalRotation = Quaternion.identity;
-        internal Vector3 mLocalScale = Vector3.one;
-        internal Transform mParent;
-        internal List<Transform> mChildren = new List<Transform>();
+        get { return mLocalPosition; }
+        set { mLocalPosition = value; }
+    }
 
-        internal Transform()
+    public Quaternion localRotation { get; set; } = Quaternion.identity;
+
+    public Vector3 localScale { get; set; } = new(1f, 1f, 1f);
+
+    // The inverse assumes unit rotations, as Unity's are.
+    public Vector3 position
+    {
+        get { return mParent is null ? localPosition : mParent.TransformPoint(localPosition); }
+        set { localPosition = mParent is null ? value : mParent.InverseTransformPoint(value); }
+    }
+
+    internal Quaternion WorldRotation => mParent is null ? localRotation : mParent.WorldRotation * localRotation;
+
+    internal Vector3 LossyScale => mParent is null ? localScale : Vector3.Scale(mParent.LossyScale, localScale);
+
+    internal Vector3 TransformPoint(Vector3 point) => position + WorldRotation * Vector3.Scale(LossyScale, point);
+
+    private Vector3 InverseTransformPoint(Vector3 point)
+    {
+        Quaternion rotation = WorldRotation;
+        Vector3 local = new Quaternion(-rotation.x, -rotation.y, -rotation.z, rotation.w) * (point + position * -1f);
+        Vector3 scale = LossyScale;
+        return new Vector3(scale.x == 0f ? 0f : local.x / scale.x, scale.y == 0f ? 0f : local.y / scale.y, scale.z == 0f ? 0f : local.z / scale.z);
+    }
+
+    public Transform parent => mParent;
+
+    public int childCount => mChildren.Count;
+
+    public Transform GetChild(int index) => mChildren[index];
+
+    public bool IsChildOf(Transform ancestor) => ReferenceEquals(this, ancestor) || (mParent?.IsChildOf(ancestor) ?? false);
+
+    // Keeps the local values; worldPositionStays is not supported.
+    public void SetParent(Transform newParent, bool worldPositionStays)
+    {
+        bool wasLive = mGameObject.IsLive;
+        Reparent(newParent);
+        LifeCycle.OnLiveChanged(mGameObject, wasLive);
+    }
+
+    internal void Reparent(Transform newParent)
+    {
+        if (!ReferenceEquals(newParent, mParent))
         {
-        }
-
-        public Vector3 localPosition
-        {
-            get { return GetLocalPosition(); }
-            set { SetLocalPosition(value); }
-        }
-
-        internal virtual Vector3 GetLocalPosition()
-        {
-            return mLocalPosition;
-        }
-
-        internal virtual void SetLocalPosition(Vector3 value)
-        {
-            mLocalPosition = value;
-        }
-
-        public Vector3 position
-        {
-            get { return mParent is null ? localPosition : mParent.TransformPoint(localPosition); }
-            set { localPosition = mParent is null ? value : mParent.InverseTransformPoint(value); }
-        }
-
-        public Quaternion localRotation
-        {
-            get { return mLocalRotation; }
-            set { mLocalRotation = value; }
-        }
-
-        public Quaternion rotation
-        {
-            get { return mParent is null ? mLocalRotation : mParent.rotation * mLocalRotation; }
-            set { mLocalRotation = mParent is null ? value : Quaternion.Inverse(mParent.rotation) * value; }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get { return mLocalRotation.eulerAngles; }
-            set { mLocalRotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 localScale
-        {
-            get { return mLocalScale; }
-            set { mLocalScale = value; }
-        }
-
-        public Vector3 lossyScale => mParent is null ? mLocalScale : Vector3.Scale(mParent.lossyScale, mLocalScale);
-
-        public Transform parent
-        {
-            get { return mParent; }
-            set { SetParent(value, true); }
-        }
-
-        public Transform root
-        {
-            get
-            {
-                Transform current = this;
-                while (!(current.mParent is null))
-                {
-                    current = current.mParent;
-                }
-
-                return current;
-            }
-        }
-
-        public int childCount => mChildren.Count;
-
-        /// <summary>
-        /// True when parentTransform is this transform or one of its ancestors.
-        /// </summary>
-        public bool IsChildOf(Transform parentTransform)
-        {
-            for (Transform current = this; !(current is null); current = current.mParent)
-            {
-                if (ReferenceEquals(current, parentTransform))
-                {
-                    return true;
-                }
-            }
-
-            return false;
-        }
-
-        public Transform GetChild(int index)
-        {
-            if (index < 0 || index >= mChildren.Count)
-            {
-                throw new UnityException("Transform child out of bounds");
-            }
-
-            return mChildren[index];
-        }
-
-        public void SetParent(Transform newParent)
-        {
-            SetParent(newParent, true);
-        }
-
-        /// <summary>
-        /// With worldPositionStays the world position, rotation and scale are kept; otherwise the
-        /// local ones are. Moving under an inactive parent (or out of one) runs the life cycle.
-        /// </summary>
-        public void SetParent(Transform newParent, bool worldPositionStays)
-        {
-            GameObject owner = mGameObject;
-            bool wasLive = owner.IsLive;
-            if (!Reparent(newParent, worldPositionStays))
-            {
-                return;
-            }
-
-            LifeCycle.OnLiveChanged(owner, wasLive, owner.IsLive);
-        }
-
-        /// <summary>
-        /// Moves this transform without running the life cycle. Returns false when the move is
-        /// not allowed or changes nothing.
-        /// </summary>
-        internal bool Reparent(Transform newParent, bool worldPositionStays)
-        {
-            if (ReferenceEquals(newParent, mParent))
-            {
-                return false;
-            }
-
-            for (Transform ancestor = newParent; !(ancestor is null); ancestor = ancestor.mParent)
-            {
-                if (ReferenceEquals(ancestor, this))
-                {
-                    Debug.LogError("Can't make " + name + " a child of itself or of one of its children.");
-                    return false;
-                }
-            }
-
-            Vector3 worldPosition = position;
-            Quaternion worldRotation = rotation;
-            Vector3 worldScale = lossyScale;
-
-            if (!(mParent is null))
-            {
-                EngineLoop.RemoveReference(mParent.mChildren, this);
-            }
-
+            mParent?.mChildren.Remove(this);
             mParent = newParent;
-            if (!(newParent is null))
+            newParent?.mChildren.Add(this);
+        }
+    }
+}
+
+// Stores the pivot's offset from the anchors, so localPosition follows the parent's size.
+public sealed class RectTransform : Transform
+{
+    private Vector2 mAnchoredPosition;
+
+    public Vector2 anchorMin { get; set; } = new(0.5f, 0.5f);
+
+    public Vector2 anchorMax { get; set; } = new(0.5f, 0.5f);
+
+    public Vector2 sizeDelta { get; set; } = new(100f, 100f);
+
+    public Vector2 pivot { get; set; } = new(0.5f, 0.5f);
+
+    public Rect rect
+    {
+        get
+        {
+            Vector2 size = sizeDelta;
+            if (mParent is RectTransform parentRect)
             {
-                newParent.mChildren.Add(this);
+                Rect parentBounds = parentRect.rect;
+                size = new Vector2(parentBounds.width * (anchorMax.x - anchorMin.x) + sizeDelta.x,
+                                   parentBounds.height * (anchorMax.y - anchorMin.y) + sizeDelta.y);
             }
 
-            if (worldPositionStays)
-            {
-                rotation = worldRotation;
-                Vector3 parentScale = newParent is null ? Vector3.one : newParent.lossyScale;
-                mLocalScale = new Vector3(SafeDivide(worldScale.x, parentScale.x), SafeDivide(worldScale.y, parentScale.y),
-                                          SafeDivide(worldScale.z, parentScale.z));
-                position = worldPosition;
-            }
-
-            return true;
+            return new Rect(-pivot.x * size.x, -pivot.y * size.y, size.x, size.y);
         }
+    }
 
-        public Vector3 TransformPoint(Vector3 localPoint)
+    public void GetLocalCorners(Vector3[] fourCornersArray)
+    {
+        Rect bounds = rect;
+        fourCornersArray[0] = new Vector3(bounds.xMin, bounds.yMin, 0f);
+        fourCornersArray[1] = new Vector3(bounds.xMin, bounds.yMax, 0f);
+        fourCornersArray[2] = new Vector3(bounds.xMax, bounds.yMax, 0f);
+        fourCornersArray[3] = new Vector3(bounds.xMax, bounds.yMin, 0f);
+    }
+
+    public override Vector3 localPosition
+    {
+        get
         {
-            return position + rotation * Vector3.Scale(lossyScale, localPoint);
+            Vector2 reference = GetAnchorReference();
+            return new Vector3(reference.x + mAnchoredPosition.x, reference.y + mAnchoredPosition.y, mLocalPosition.z);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 worldPoint)
+        set
         {
-            Vector3 unrotated = Quaternion.Inverse(rotation) * (worldPoint - position);
-            Vector3 scale = lossyScale;
-            return new Vector3(SafeDivide(unrotated.x, scale.x), SafeDivide(unrotated.y, scale.y),
-                               SafeDivide(unrotated.z, scale.z));
+            Vector2 reference = GetAnchorReference();
+            mAnchoredPosition = new Vector2(value.x - reference.x, value.y - reference.y);
+            mLocalPosition.z = value.z;
+        }
+    }
+
+    private Vector2 GetAnchorReference()
+    {
+        if (!(mParent is RectTransform parentRect))
+        {
+            return new Vector2(0f, 0f);
         }
 
-        private static float SafeDivide(float value, float divisor)
-        {
-            return divisor == 0f ? 0f : value / divisor;
-        }
-
-        /// <summary>
-        /// Enumerates the children, as in `foreach (Transform child in transform)`.
-        /// </summary>
-        public IEnumerator GetEnumerator()
-        {
-            return new List<Transform>(mChildren).GetEnumerator();
-        }
+        Rect bounds = parentRect.rect;
+        return new Vector2(bounds.x + bounds.width * (anchorMin.x + (anchorMax.x - anchorMin.x) * pivot.x),
+                           bounds.y + bounds.height * (anchorMin.y + (anchorMax.y - anchorMin.y) * pivot.y));
     }
 }

@@ -1,0 +1,30 @@
+// Part of the Unity engine stand-in: the drag handlers and their event data.
+namespace UnityEngine.EventSystems;
+
+public interface IBeginDragHandler
+{
+    void OnBeginDrag(PointerEventData eventData);
+}
+
+public interface IDragHandler
+{
+    void OnDrag(PointerEventData eventData);
+}
+
+public interface IEndDragHandler
+{
+    void OnEndDrag(PointerEventData eventData);
+}
+
+public class EventSystem : Behaviour
+{
+}
+
+public class PointerEventData
+{
+    public PointerEventData(EventSystem eventSystem)
+    {
+    }
+
+    public Vector2 delta { get; set; }
+}
