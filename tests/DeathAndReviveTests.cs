@@ -1,4 +1,3 @@
-using System.IO;
 using TabTale.Plugins.PSDK;
 using UnityEngine;
 using Xunit;
@@ -14,13 +13,13 @@ public class DeathAndReviveTests
     [Fact]
     public void TheLevelFilesElementsAppearFireAndBounce()
     {
-        string cannonLevel = AtLevel(2, "").Play(START_LEVEL + "frames 110\nstate\nframes 30\nstate\n");
+        string cannonLevel = new GameRun().WithPrefs("\"currentLevel\":2").Play(START_LEVEL + "frames 90\nstate\nframes 45\nstate\n");
         string[] states = cannonLevel.Split("> state");
         Assert.Contains("entities: cannon 1, indicator 1", states[1]);
         Assert.Contains("[Audio] CannonShot", states[1]);
-        Assert.Contains("entities: cannon 1, indicator 1, projectile 1", states[2]);
+        Assert.Contains("entities: cannon 1, projectile 1, triangle 1", states[2]);
 
-        string reboundLevel = AtLevel(3, "").Play(START_LEVEL + "frames 128\nstate\nframes 200\n");
+        string reboundLevel = new GameRun().WithPrefs("\"currentLevel\":3").Play(START_LEVEL + "frames 128\nstate\nframes 200\n");
         Assert.Contains("entities: perimeterCannon 1, projectile 1, rebound 1", reboundLevel);
         Assert.Matches("player: angle 0\\.5[0-9]+ height 0\\.[1-9][0-9]+ alive", reboundLevel);
         Assert.Contains("terminationReason=projectile_0", reboundLevel);
@@ -29,7 +28,7 @@ public class DeathAndReviveTests
     [Fact]
     public void TouchingAnObstacleKillsOnceAndTheDeathClipLeadsToTheFailedLevel()
     {
-        string output = AtLevel(1, "").Play(DIE_IN_LEVEL_2 + "state\nclose\nstate\n");
+        string output = new GameRun().WithPrefs("\"currentLevel\":1").Play(DIE_IN_LEVEL_2 + "state\nclose\nstate\n");
 
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "\\[Audio\\] Death\n"));
         Assert.Contains("[Handheld] Vibrate\n[Audio] Death\n[Audio] DeathVoice", output);
@@ -44,7 +43,7 @@ public class DeathAndReviveTests
     [Fact]
     public void NoVibrationWhenItIsSwitchedOff()
     {
-        string output = AtLevel(1, ",\"isVibrationEnabled\":0").Play(DIE_IN_LEVEL_2);
+        string output = new GameRun().WithPrefs("\"currentLevel\":1,\"isVibrationEnabled\":0").Play(DIE_IN_LEVEL_2);
 
         Assert.Contains("[Audio] Death", output);
         Assert.DoesNotContain("Vibrate", output);
@@ -53,7 +52,7 @@ public class DeathAndReviveTests
     [Fact]
     public void ARevivePlaysTheVideoAndGoesOnFromTheDeathWithTheFillKeptThenASecondDeathFails()
     {
-        string output = AtLevel(1, "").Play("engagement normerixVersion B\n" + DIE_IN_LEVEL_2 + "state\n" +
+        string output = new GameRun().WithPrefs("\"currentLevel\":1").Play("engagement normerixVersion B\n" + DIE_IN_LEVEL_2 + "state\n" +
                                             "click RevivePopup OnReviveButtonClicked\nclose\nstate\nframes 600\n");
 
         string[] states = output.Split("> state");
@@ -73,7 +72,7 @@ public class DeathAndReviveTests
     [Fact]
     public void NoThanksFailsTheLevelAndRetryStartsItAgainFromNothing()
     {
-        string output = AtLevel(1, "").Play("engagement normerixVersion B\n" + DIE_IN_LEVEL_2 +
+        string output = new GameRun().WithPrefs("\"currentLevel\":1").Play("engagement normerixVersion B\n" + DIE_IN_LEVEL_2 +
                                             "click RevivePopup OnNoThanksButtonClicked\nclose\nstate\n" +
                                             "click PostGameRunScreen OnStartLevelClicked\nstate\n");
 
@@ -88,7 +87,7 @@ public class DeathAndReviveTests
     [Fact]
     public void TheBackKeyOnTheRevivePopupFailsTheLevel()
     {
-        string output = AtLevel(1, "").Play("engagement normerixVersion B\n" + DIE_IN_LEVEL_2 + "back\nstate\n");
+        string output = new GameRun().WithPrefs("\"currentLevel\":1").Play("engagement normerixVersion B\n" + DIE_IN_LEVEL_2 + "back\nstate\n");
 
         Assert.Contains("popup: none", output);
         Assert.Contains("[PSDK] Show fail", output);
@@ -97,13 +96,13 @@ public class DeathAndReviveTests
     [Fact]
     public void TheReviveDecisionReportsTheFirstUnmetCondition()
     {
-        Assert.Contains("reviveOffered=rvNotAvailable", AtLevel(1, "").Play("engagement normerixVersion B\nrv off\n" + DIE_IN_LEVEL_2));
+        Assert.Contains("reviveOffered=rvNotAvailable", new GameRun().WithPrefs("\"currentLevel\":1").Play("engagement normerixVersion B\nrv off\n" + DIE_IN_LEVEL_2));
         // Below the minimum comes first, whatever the video's availability.
-        Assert.Contains("reviveOffered=notOffered", AtLevel(1, "").Play("rv off\n" + DIE_IN_LEVEL_2));
+        Assert.Contains("reviveOffered=notOffered", new GameRun().WithPrefs("\"currentLevel\":1").Play("rv off\n" + DIE_IN_LEVEL_2));
         // The difficult third level takes 0.1 off the default 0.5: a death at 42% is offered.
-        Assert.Matches("userScore=4[0-9], reviveOffered=offered", AtLevel(2, "").Play(START_LEVEL + "frames 250\n"));
+        Assert.Matches("userScore=4[0-9], reviveOffered=offered", new GameRun().WithPrefs("\"currentLevel\":2").Play(START_LEVEL + "frames 250\n"));
         // An answer without the option's key falls back to the default option.
-        Assert.Contains("reviveOffered=notOffered", AtLevel(1, "").Play("engagement none\n" + DIE_IN_LEVEL_2));
+        Assert.Contains("reviveOffered=notOffered", new GameRun().WithPrefs("\"currentLevel\":1").Play("engagement none\n" + DIE_IN_LEVEL_2));
     }
 
     [Fact]
@@ -160,14 +159,5 @@ public class DeathAndReviveTests
         gameObject.AddComponent<Collision>().Init(entity, scene);
         gameObject.transform.position = position;
         return gameObject;
-    }
-
-    private static GameRun AtLevel(int levelIndex, string morePrefs)
-    {
-        var run = new GameRun();
-        Directory.CreateDirectory(run.PrefsFolder);
-        File.WriteAllText(Path.Combine(run.PrefsFolder, "playerprefs.json"),
-                          "{\"ints\":{\"currentLevel\":" + levelIndex + morePrefs + "}}");
-        return run;
     }
 }

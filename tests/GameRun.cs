@@ -77,6 +77,21 @@ public class GameRun
         }
     }
 
+    /// <summary>
+    /// Starts from saved PlayerPrefs ints, e.g. "\"currentLevel\":1".
+    /// </summary>
+    public GameRun WithPrefs(string ints)
+    {
+        Directory.CreateDirectory(PrefsFolder);
+        File.WriteAllText(Path.Combine(PrefsFolder, "playerprefs.json"), "{\"ints\":{" + ints + "}}");
+        return this;
+    }
+
+    public string ReadPrefs()
+    {
+        return File.ReadAllText(Path.Combine(PrefsFolder, "playerprefs.json"));
+    }
+
     public static void MarkItemOwned(Assembly stubs, string itemId)
     {
         stubs.GetType("TabTale.Plugins.PSDK.PsdkStandIn").GetMethod("MarkItemOwned").Invoke(null, new object[] { itemId });

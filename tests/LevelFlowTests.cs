@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 public class LevelFlowTests
@@ -68,9 +67,7 @@ public class LevelFlowTests
     [Fact]
     public void CompletingTheLastLevelShowsTheEndAndATapBringsTheTitleBack()
     {
-        var run = new GameRun();
-        Directory.CreateDirectory(run.PrefsFolder);
-        File.WriteAllText(Path.Combine(run.PrefsFolder, "playerprefs.json"), "{\"ints\":{\"currentLevel\":4}}");
+        var run = new GameRun().WithPrefs("\"currentLevel\":4");
 
         string output = run.Play(START_LEVEL + "press\nframes 400\nrelease\nframes 90\nstate\ntap\nstate\n");
 
@@ -79,7 +76,7 @@ public class LevelFlowTests
         Assert.Contains("title: visible", states[2]);
         Assert.Contains("hud: hidden", states[2]);
         Assert.Contains("player: none", states[2]);
-        Assert.Contains("\"bestLevel\": 5", File.ReadAllText(Path.Combine(run.PrefsFolder, "playerprefs.json")));
+        Assert.Contains("\"bestLevel\": 5", run.ReadPrefs());
     }
 
     private static string After(string text, string marker)

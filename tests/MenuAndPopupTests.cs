@@ -1,4 +1,3 @@
-using System.IO;
 using System.Reflection;
 using Xunit;
 
@@ -87,7 +86,7 @@ public class MenuAndPopupTests
         Assert.Contains("popup: NoInternetPopup", states[1]);
         Assert.DoesNotContain("RateUs Show", states[0] + states[1].Split("net on")[0]);
         Assert.Contains("[PSDK] RateUs Show", states[1]);
-        Assert.Contains("\"isRateGiven\": 1", File.ReadAllText(Path.Combine(run.PrefsFolder, "playerprefs.json")));
+        Assert.Contains("\"isRateGiven\": 1", run.ReadPrefs());
     }
 
     [Fact]
@@ -108,11 +107,7 @@ public class MenuAndPopupTests
     [Fact]
     public void TheRateUsPopupNeverOpensOnceRated()
     {
-        var run = new GameRun();
-        Directory.CreateDirectory(run.PrefsFolder);
-        File.WriteAllText(Path.Combine(run.PrefsFolder, "playerprefs.json"), "{\"ints\":{\"isRateGiven\":1}}");
-
-        string output = run.Play(START_LEVEL + "frames 200\ntap\nframes 200\ntap\nframes 400\nclose\nframes 1\nstate\n");
+        string output = new GameRun().WithPrefs("\"isRateGiven\":1").Play(START_LEVEL + "frames 200\ntap\nframes 200\ntap\nframes 400\nclose\nframes 1\nstate\n");
 
         Assert.Contains("post-game screen: visible (next)", output);
         Assert.Contains("popup: none", output);

@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 public class TutorialTests
@@ -23,11 +22,7 @@ public class TutorialTests
     [Fact]
     public void LaterLevelsHaveNoPrompts()
     {
-        var run = new GameRun();
-        Directory.CreateDirectory(run.PrefsFolder);
-        File.WriteAllText(Path.Combine(run.PrefsFolder, "playerprefs.json"), "{\"ints\":{\"currentLevel\":1}}");
-
-        string output = run.Play("close\nclick TitleScreen OnPlayClicked\nclose\nframes 250\n");
+        string output = new GameRun().WithPrefs("\"currentLevel\":1").Play("close\nclick TitleScreen OnPlayClicked\nclose\nframes 250\n");
 
         Assert.DoesNotContain("tutorialStep", output);
         Assert.Contains("terminationReason=rectangle_0", output);
