@@ -328,6 +328,9 @@ public class GameHost
         float fill = scene.GetObject<LevelProgress>().TotalFillPercentage;
         state.AppendLine(string.Format(CultureInfo.InvariantCulture, "level {0} fill {1:0.0}%",
             ProfileState.CurrentLevel + 1, fill * 100f));
+        var arcs = mSceneBuilder.LevelView.GetComponentsInChildren<Image>().Where(image => image.name.StartsWith("Arc")).ToList();
+        state.AppendLine(string.Format(CultureInfo.InvariantCulture, "ring: {0} arcs drawn, {1:0.0}% filled",
+            arcs.Count, arcs.Sum(arc => arc.fillAmount) * 100f));
     }
 
     /// <summary>

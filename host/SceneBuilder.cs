@@ -43,6 +43,7 @@ public class SceneBuilder
     public Text TutorialLabel { get; private set; }
     public AudioSource[] AudioSources { get; private set; }
     public GameObject[] Popups { get; private set; }
+    public LevelView LevelView { get; private set; }
 
     /// <summary>
     /// Objects are created in the order their Awake must run: the popup manager and the audio
@@ -90,7 +91,7 @@ public class SceneBuilder
         var levelShapeMesh = NewObject("LevelShapeMesh", world).AddComponent<MeshRenderer>();
         levelShapeMesh.material = new Material();
         Set(offscreenTextureManager, "mLevelShapeMesh", levelShapeMesh);
-        var levelView = BuildLevelView(world);
+        LevelView = BuildLevelView(world);
 
         TitleScreen = NewUi("TitleScreen", mCanvasTransform, false).AddComponent<TitleScreen>();
         AddText("Title", TitleScreen.transform, "Tap Play to run");
@@ -136,7 +137,7 @@ public class SceneBuilder
         Set(appInit, "mPostGameRunScreen", PostGameRunScreen);
         Set(appInit, "mHudView", hudView);
         Set(appInit, "mGameRunView", GameRunView);
-        Set(appInit, "mLevelView", levelView);
+        Set(appInit, "mLevelView", LevelView);
         Set(appInit, "mNarrativeView", NarrativeView);
         Set(appInit, "mLevelTransition", levelTransition);
         Set(appInit, "mTutorialLabel", TutorialLabel);
@@ -150,7 +151,7 @@ public class SceneBuilder
         mPlayerPrefab = NewObject("Player", null);
         mPlayerPrefab.AddComponent<CircleCollider2D>().radius = 0.5f;
         mPlayerPrefab.AddComponent<Collision>();
-        var body = NewObject("Body", mPlayerPrefab.transform);
+        var body = NewObject("AnimationCompletionNotifier", mPlayerPrefab.transform);
         body.AddComponent<SpriteRenderer>();
         var animator = body.AddComponent<Animator>();
         // The death clips end with an event that resumes the run.

@@ -14,11 +14,6 @@ public struct Entity : IEquatable<Entity>
         mId = id;
     }
 
-    public int Id
-    {
-        get { return mId; }
-    }
-
     public bool IsValid()
     {
         return mId != INVALID_ID;

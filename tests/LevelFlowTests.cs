@@ -30,6 +30,7 @@ public class LevelFlowTests
         string[] states = output.Split("> state");
         Assert.Contains("player: angle 5.712 height 0.000 alive", states[1]);
         Assert.Contains("text GameRunView/ProgressText: 15%", states[1]);
+        Assert.Contains("ring: 1 arcs drawn, 15.9% filled", states[1]);
         Assert.Contains("steps playing", states[1]);
         Assert.Contains("[Audio] Jump\n[Audio] JumpVoice", states[1]);
         Assert.Matches("height 0\\.[1-9]", states[2]);
