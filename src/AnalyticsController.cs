@@ -227,7 +227,7 @@ public class AnalyticsController : MonoBehaviour
 
     private string GetCurrentLevelModeString()
     {
-        // Throws if a LevelMode value is outside the three names.
+        // A next level is logged as a new mission.
         return LEVEL_MODES[(int)mCurrentLevelMode];
     }
 

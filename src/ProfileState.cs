@@ -20,7 +20,6 @@ public static class ProfileState
 
     public static int BestLevel
     {
-        get { return PlayerPrefs.GetInt(BEST_LEVEL_KEY, 0); }
         set { PlayerPrefs.SetInt(BEST_LEVEL_KEY, value); }
     }
 

@@ -73,6 +73,8 @@ public class GameRun
                 context.Unload();
             }
 
+            // The engine catches what a game callback throws and prints it; no run may throw.
+            Xunit.Assert.DoesNotContain("[Error]", output.ToString());
             return output.ToString();
         }
     }
