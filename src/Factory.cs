@@ -38,7 +38,7 @@ public class Factory : MonoBehaviour
 
     /// <summary>
     /// Gives the player entity its object, with the animator, dirt trail and colliders it carries.
-    /// The world may still be hidden after the last level, so inactive parts are looked up too.
+    /// The world is still hidden after a won or lost level, so inactive parts are looked up too.
     /// </summary>
     public void AttachPlayerGameObject(Entity player, Vector2 scale)
     {
