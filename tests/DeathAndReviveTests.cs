@@ -4,22 +4,21 @@ using Xunit;
 
 public class DeathAndReviveTests
 {
-    private const string START_LEVEL = "close\nclick TitleScreen OnPlayClicked\nclose\n";
     /// <summary>
     /// Without input the player of level 2 dies at its rectangle with the line 37% filled.
     /// </summary>
-    private const string DIE_IN_LEVEL_2 = START_LEVEL + "frames 250\n";
+    private const string DIE_IN_LEVEL_2 = GameRun.START_LEVEL + "frames 250\n";
 
     [Fact]
     public void TheLevelFilesElementsAppearFireAndBounce()
     {
-        string cannonLevel = new GameRun().WithPrefs("\"currentLevel\":2").Play(START_LEVEL + "frames 90\nstate\nframes 45\nstate\n");
+        string cannonLevel = new GameRun().WithPrefs("\"currentLevel\":2").Play(GameRun.START_LEVEL + "frames 90\nstate\nframes 45\nstate\n");
         string[] states = cannonLevel.Split("> state");
         Assert.Contains("entities: cannon 1, indicator 1", states[1]);
         Assert.Contains("[Audio] CannonShot", states[1]);
         Assert.Contains("entities: cannon 1, projectile 1, triangle 1", states[2]);
 
-        string reboundLevel = new GameRun().WithPrefs("\"currentLevel\":3").Play(START_LEVEL + "frames 128\nstate\nframes 200\n");
+        string reboundLevel = new GameRun().WithPrefs("\"currentLevel\":3").Play(GameRun.START_LEVEL + "frames 128\nstate\nframes 200\n");
         Assert.Contains("entities: perimeterCannon 1, projectile 1, rebound 1", reboundLevel);
         Assert.Matches("player: angle 0\\.5[0-9]+ height 0\\.[1-9][0-9]+ alive", reboundLevel);
         Assert.Contains("terminationReason=projectile_0", reboundLevel);
@@ -100,7 +99,7 @@ public class DeathAndReviveTests
         // Below the minimum comes first, whatever the video's availability.
         Assert.Contains("reviveOffered=notOffered", new GameRun().WithPrefs("\"currentLevel\":1").Play("rv off\n" + DIE_IN_LEVEL_2));
         // The difficult third level takes 0.1 off the default 0.5: a death at 42% is offered.
-        Assert.Matches("userScore=4[0-9], reviveOffered=offered", new GameRun().WithPrefs("\"currentLevel\":2").Play(START_LEVEL + "frames 250\n"));
+        Assert.Matches("userScore=4[0-9], reviveOffered=offered", new GameRun().WithPrefs("\"currentLevel\":2").Play(GameRun.START_LEVEL + "frames 250\n"));
         // An answer without the option's key falls back to the default option.
         Assert.Contains("reviveOffered=notOffered", new GameRun().WithPrefs("\"currentLevel\":1").Play("engagement none\n" + DIE_IN_LEVEL_2));
     }

@@ -23,6 +23,12 @@ public class GameRun
         }
     }
 
+    public const string START_LEVEL = "close\nclick TitleScreen OnPlayClicked\nclose\n";
+    /// <summary>
+    /// The first level is won with a tap at each of its two prompts.
+    /// </summary>
+    public const string WIN_FIRST_LEVEL = "frames 200\ntap\nframes 200\ntap\nframes 400\n";
+
     private static readonly object smConsoleLock = new object();
 
     public string PrefsFolder { get; } = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));

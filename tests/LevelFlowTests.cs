@@ -2,8 +2,6 @@ using Xunit;
 
 public class LevelFlowTests
 {
-    private const string START_LEVEL = "close\nclick TitleScreen OnPlayClicked\nclose\n";
-    private const string PLAY_FIRST_LEVEL = START_LEVEL + "frames 200\ntap\nframes 200\ntap\nframes 400\n";
 
     [Fact]
     public void PlayStartsTheCurrentLevelBehindThePreLevelAd()
@@ -25,7 +23,7 @@ public class LevelFlowTests
     [Fact]
     public void ThePlayerRunsJumpsOnATapAndLandsWhileTheLineFills()
     {
-        string output = new GameRun().Play(START_LEVEL + "frames 60\nstate\ntap\nframes 8\nstate\nframes 40\nstate\n");
+        string output = new GameRun().Play(GameRun.START_LEVEL + "frames 60\nstate\ntap\nframes 8\nstate\nframes 40\nstate\n");
 
         string[] states = output.Split("> state");
         Assert.Contains("player: angle 5.712 height 0.000 alive", states[1]);
@@ -44,7 +42,7 @@ public class LevelFlowTests
     public void ACompletedLevelLeadsThroughThePostLevelAdToTheNextLevel()
     {
         var run = new GameRun();
-        string output = run.Play(PLAY_FIRST_LEVEL + "state\nclose\nframes 2\nstate\nclick RateUsPopup OnLaterButtonClicked\n" +
+        string output = run.Play(GameRun.START_LEVEL + GameRun.WIN_FIRST_LEVEL + "state\nclose\nframes 2\nstate\nclick RateUsPopup OnLaterButtonClicked\n" +
                                  "click PostGameRunScreen OnStartLevelClicked\nstate\n");
 
         Assert.Contains("[PSDK] SetPlayerScore YOUR_LEADERBOARD_ID 1", output);
@@ -70,7 +68,7 @@ public class LevelFlowTests
     {
         var run = new GameRun().WithPrefs("\"currentLevel\":4");
 
-        string output = run.Play(START_LEVEL + "press\nframes 400\nrelease\nframes 90\nstate\ntap\nstate\n");
+        string output = run.Play(GameRun.START_LEVEL + "press\nframes 400\nrelease\nframes 90\nstate\ntap\nstate\n");
 
         string[] states = output.Split("> state");
         Assert.Contains("text NarrativeView/Text: New Levels Coming Soon!", states[1]);

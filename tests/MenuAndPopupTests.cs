@@ -3,12 +3,11 @@ using Xunit;
 
 public class MenuAndPopupTests
 {
-    private const string START_LEVEL = "close\nclick TitleScreen OnPlayClicked\nclose\n";
 
     [Fact]
     public void PopupsStackShowOnlyTheTopAndFreezeTheRunUntilTheLastCloses()
     {
-        string output = new GameRun().Play(START_LEVEL + "frames 10\nclick HudView OnMenuButtonClicked\nstate\nframes 30\n" +
+        string output = new GameRun().Play(GameRun.START_LEVEL + "frames 10\nclick HudView OnMenuButtonClicked\nstate\nframes 30\n" +
                                            "click MenuPopup OnCreditsClicked\nstate\nclick MenuPopup OnCloseButtonClicked\n" +
                                            "click CreditsPopup OnCloseButtonClicked\nstate\nclick MenuPopup OnCloseButtonClicked\nframes 30\nstate\n");
 
@@ -92,10 +91,10 @@ public class MenuAndPopupTests
     [Fact]
     public void TheRateUsPopupOpensAfterTheFirstWinOfASessionOnly()
     {
-        const string WIN_FIRST_LEVEL = "frames 200\ntap\nframes 200\ntap\nframes 400\nclose\nframes 1\nstate\n";
+        const string WIN_AND_SHOW = GameRun.WIN_FIRST_LEVEL + "close\nframes 1\nstate\n";
         // The test sends the player back to the first level, which a tap at each prompt wins.
-        string output = new GameRun().Play(START_LEVEL + WIN_FIRST_LEVEL + "click RateUsPopup OnLaterButtonClicked\ntest\n" +
-                                           "click PostGameRunScreen OnStartLevelClicked\n" + WIN_FIRST_LEVEL,
+        string output = new GameRun().Play(GameRun.START_LEVEL + WIN_AND_SHOW + "click RateUsPopup OnLaterButtonClicked\ntest\n" +
+                                           "click PostGameRunScreen OnStartLevelClicked\n" + WIN_AND_SHOW,
                                            atTestLine: game => game.GetType("ProfileState").GetProperty("CurrentLevel").SetValue(null, 0));
 
         string[] states = output.Split("> state");
@@ -107,7 +106,7 @@ public class MenuAndPopupTests
     [Fact]
     public void TheRateUsPopupNeverOpensOnceRated()
     {
-        string output = new GameRun().WithPrefs("\"isRateGiven\":1").Play(START_LEVEL + "frames 200\ntap\nframes 200\ntap\nframes 400\nclose\nframes 1\nstate\n");
+        string output = new GameRun().WithPrefs("\"isRateGiven\":1").Play(GameRun.START_LEVEL + GameRun.WIN_FIRST_LEVEL + "close\nframes 1\nstate\n");
 
         Assert.Contains("post-game screen: visible (next)", output);
         Assert.Contains("popup: none", output);
@@ -137,7 +136,7 @@ public class MenuAndPopupTests
     [Fact]
     public void TheLevelSelectorStartsTheCurrentLevelAnewAndTheRunGoesOn()
     {
-        string output = new GameRun().Play(START_LEVEL + "frames 200\ntap\nframes 200\ntap\nframes 400\nclose\n" +
+        string output = new GameRun().Play(GameRun.START_LEVEL + GameRun.WIN_FIRST_LEVEL + "close\n" +
                                            "click RateUsPopup OnLaterButtonClicked\nclick PostGameRunScreen OnLevelSelectButtonClick\nstate\n" +
                                            "click LevelSelector RestartLevel\nclose\nframes 60\nstate\n");
 
@@ -152,7 +151,7 @@ public class MenuAndPopupTests
     [Fact]
     public void TheBackKeyActsOnWhatIsOnScreen()
     {
-        string output = new GameRun().Play(START_LEVEL + "frames 10\nclick HudView OnMenuButtonClicked\nback\nstate\n" +
+        string output = new GameRun().Play(GameRun.START_LEVEL + "frames 10\nclick HudView OnMenuButtonClicked\nback\nstate\n" +
                                            "back\nstate\nclick TitleScreen OnPlayClicked\nclose\nframes 200\ntap\nframes 200\ntap\nframes 300\n" +
                                            "back\nstate\nframes 200\nclose\nclick RateUsPopup OnLaterButtonClicked\nback\nstate\nback\n" +
                                            "state\n");
@@ -174,7 +173,7 @@ public class MenuAndPopupTests
     [Fact]
     public void TheSdkReadyAfterAResumeShowsTheSessionAdThatPausesTheRun()
     {
-        string output = new GameRun().Play(START_LEVEL + "frames 10\nresume\nframes 30\nstate\nclose\nframes 30\nstate\n");
+        string output = new GameRun().Play(GameRun.START_LEVEL + "frames 10\nresume\nframes 30\nstate\nclose\nframes 30\nstate\n");
 
         string[] states = output.Split("> state");
         Assert.Contains("[PSDK] AppIsReady\n[PSDK] Banner Show\n[PSDK] ReportLocation sessionStart\n[PSDK] Show sessionStart", states[0]);
