@@ -241,6 +241,11 @@ public class GameHost
         state.AppendLine("title: " + Visibility(mSceneBuilder.TitleScreen.gameObject));
         var progressText = FindText(mSceneBuilder.GameRunView.gameObject, "ProgressText");
         state.AppendLine("hud: " + Visibility(progressText.gameObject));
+        if (progressText.gameObject.activeInHierarchy)
+        {
+            state.AppendLine("hud badge: " + FindImage(mSceneBuilder.GameRunView.gameObject, "CurrentLevelImage").color);
+        }
+
         string result = mSceneBuilder.PostGameRunScreen.gameObject.activeInHierarchy ?
             (FindImage(mSceneBuilder.PostGameRunScreen.gameObject, "Next").enabled ? " (next)" : " (retry)") : string.Empty;
         state.AppendLine("post-game screen: " + Visibility(mSceneBuilder.PostGameRunScreen.gameObject) + result);

@@ -16,6 +16,7 @@ public class LevelFlowTests
         Assert.Contains("hud: visible", started);
         Assert.Contains("text GameRunView/CurrentLevelImage/CurrentLevelText: 1", started);
         Assert.Contains("text GameRunView/ProgressText: 0%", started);
+        Assert.Contains("hud badge: RGBA(1.000, 0.420, 0.612, 1.000)", started);
         Assert.Contains("player: angle 4.712 height 0.000 alive", started);
         Assert.Contains("music: Music.Standard (looped)", started);
     }

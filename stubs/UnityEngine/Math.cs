@@ -137,6 +137,8 @@ public struct Color
 
     public static Color white => new(1f, 1f, 1f, 1f);
 
+    public override string ToString() => FormattableString.Invariant($"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})");
+
     public static Color black => new(0f, 0f, 0f, 1f);
 
     public static Color clear => new(0f, 0f, 0f, 0f);
