@@ -68,7 +68,15 @@ public class GameHost
                 Release();
                 break;
             case "back":
-                EngineLoop.SetKey(KeyCode.Escape, true);
+                if (PsdkStandIn.AdOnScreen != null)
+                {
+                    Console.WriteLine("the back key lands on the ad");
+                }
+                else
+                {
+                    EngineLoop.SetKey(KeyCode.Escape, true);
+                }
+
                 RunFrames(1);
                 EngineLoop.SetKey(KeyCode.Escape, false);
                 break;
@@ -79,7 +87,7 @@ public class GameHost
                 Drag(words[1], float.Parse(words[2], CultureInfo.InvariantCulture));
                 break;
             case "close":
-                PsdkStandIn.CloseAd();
+                PsdkStandIn.CloseAd(words.Length < 2 || words[1] != "early");
                 break;
             case "net":
                 EngineLoop.SetInternetReachable(words[1] == "on");
@@ -121,7 +129,7 @@ public class GameHost
     /// </summary>
     private static void Press()
     {
-        if (PsdkStandIn.IsAdShowing)
+        if (PsdkStandIn.AdOnScreen != null)
         {
             Console.WriteLine("the touch lands on the ad");
         }
@@ -175,7 +183,7 @@ public class GameHost
 
     private string GetClickRefusal(Selectable control)
     {
-        if (PsdkStandIn.IsAdShowing)
+        if (PsdkStandIn.AdOnScreen != null)
         {
             return "is not on screen: an ad covers it";
         }
@@ -198,13 +206,13 @@ public class GameHost
     {
         GameObject target = EngineLoop.FindGameObject(objectName);
         ScrollRect scrollRect = target != null ? target.GetComponent<ScrollRect>() : null;
-        if (scrollRect == null || !target.activeInHierarchy || PsdkStandIn.IsAdShowing)
+        if (scrollRect == null || !target.activeInHierarchy || PsdkStandIn.AdOnScreen != null)
         {
             Console.WriteLine(string.Format("drag refused: {0} is not a scroll on screen", objectName));
             return;
         }
 
-        var eventData = new PointerEventData(null);
+        var eventData = new PointerEventData();
         foreach (var handler in target.GetComponents<IBeginDragHandler>())
         {
             handler.OnBeginDrag(eventData);

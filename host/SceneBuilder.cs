@@ -53,7 +53,7 @@ public class SceneBuilder
     {
         var camera = NewObject("Main Camera", null);
         camera.tag = "MainCamera";
-        camera.AddComponent<Camera>().orthographic = true;
+        camera.AddComponent<Camera>();
 
         var canvasObject = NewUi("Canvas", null);
         mCanvas = canvasObject.AddComponent<Canvas>();
@@ -280,42 +280,36 @@ public class SceneBuilder
         Set(menu, "mGpgsLoginButton", Bind(NewUi("LoginButton", menuParent), menu, "OnGpgsLoginButtonClicked"));
         Set(menu, "mGpgsLogoutButton", Bind(NewUi("LogoutButton", menuParent), menu, "OnGpgsLogoutButtonClicked"));
 
-        var tutorialPopup = BuildTutorialPopup();
-
-        var credits = NewUi("CreditsPopup", mCanvasTransform, false).AddComponent<CreditsPopup>();
-        AddText("Text", credits.transform, "Credits");
-        Bind(NewUi("CloseButton", credits.transform), credits, "OnCloseButtonClicked");
-
-        var noInternet = NewUi("NoInternetPopup", mCanvasTransform, false).AddComponent<NoInternetPopup>();
-        AddText("Text", noInternet.transform, "No internet connection");
-        Bind(NewUi("CloseButton", noInternet.transform), noInternet, "OnCloseButtonClicked");
-
-        var rateUs = NewUi("RateUsPopup", mCanvasTransform, false).AddComponent<RateUsPopup>();
-        AddText("Text", rateUs.transform, "Enjoying the game? Rate us!");
-        Bind(NewUi("CloseButton", rateUs.transform), rateUs, "OnCloseButtonClicked");
-        Bind(NewUi("YesButton", rateUs.transform), rateUs, "OnYesButtonClicked");
-        Bind(NewUi("LaterButton", rateUs.transform), rateUs, "OnLaterButtonClicked");
-
-        var revive = NewUi("RevivePopup", mCanvasTransform, false).AddComponent<RevivePopup>();
-        AddText("Text", revive.transform, "Watch a video to revive?");
-        Bind(NewUi("ReviveButton", revive.transform), revive, "OnReviveButtonClicked");
-        Bind(NewUi("NoThanksButton", revive.transform), revive, "OnNoThanksButtonClicked");
-
-        var levelSelector = NewUi("LevelSelector", mCanvasTransform, false).AddComponent<LevelSelector>();
-        AddText("Text", levelSelector.transform, "Play this level again");
-        Bind(NewUi("RestartButton", levelSelector.transform), levelSelector, "RestartLevel");
-
-        var restore = NewUi("RestorePopup", mCanvasTransform, false).AddComponent<RestorePopup>();
-        AddText("Text", restore.transform, "Purchases restored");
-        Bind(NewUi("CloseButton", restore.transform), restore, "OnCloseButtonClicked");
-
+        const string CLOSE = "OnCloseButtonClicked";
         Popups = new[]
         {
-            menu.gameObject, tutorialPopup, credits.gameObject, noInternet.gameObject, rateUs.gameObject,
-            revive.gameObject, levelSelector.gameObject, restore.gameObject,
+            menu.gameObject, BuildTutorialPopup(),
+            BuildPopup<CreditsPopup>("Credits", "CloseButton", CLOSE),
+            BuildPopup<NoInternetPopup>("No internet connection", "CloseButton", CLOSE),
+            BuildPopup<RateUsPopup>("Enjoying the game? Rate us!", "CloseButton", CLOSE,
+                                    "YesButton", "OnYesButtonClicked", "LaterButton", "OnLaterButtonClicked"),
+            BuildPopup<RevivePopup>("Watch a video to revive?", "ReviveButton", "OnReviveButtonClicked",
+                                    "NoThanksButton", "OnNoThanksButtonClicked"),
+            BuildPopup<LevelSelector>("Play this level again", "RestartButton", "RestartLevel"),
+            BuildPopup<RestorePopup>("Purchases restored", "CloseButton", CLOSE),
         };
         Set(PopupManager, "mMask", mask);
         Set(PopupManager, "mPopups", Popups);
+    }
+
+    /// <summary>
+    /// A popup of one text, with its buttons given as pairs of name and handler.
+    /// </summary>
+    private GameObject BuildPopup<T>(string text, params string[] buttons) where T : MonoBehaviour
+    {
+        var popup = NewUi(typeof(T).Name, mCanvasTransform, false).AddComponent<T>();
+        AddText("Text", popup.transform, text);
+        for (int i = 0; i < buttons.Length; i += 2)
+        {
+            Bind(NewUi(buttons[i], popup.transform), popup, buttons[i + 1]);
+        }
+
+        return popup.gameObject;
     }
 
     /// <summary>
@@ -338,8 +332,6 @@ public class SceneBuilder
         content.pivot = new Vector2(0f, 0.5f);
         var scroll = scrollObject.AddComponent<ScrollRect>();
         scroll.content = content;
-        scroll.horizontal = true;
-        scroll.vertical = false;
 
         var tutorialJump = new Jump
         {

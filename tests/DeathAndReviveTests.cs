@@ -27,7 +27,7 @@ public class DeathAndReviveTests
     [Fact]
     public void TouchingAnObstacleKillsOnceAndTheDeathClipLeadsToTheFailedLevel()
     {
-        string output = new GameRun().WithPrefs("\"currentLevel\":1").Play(DIE_IN_LEVEL_2 + "state\nclose\nstate\n");
+        string output = new GameRun().WithPrefs("\"currentLevel\":1").Play(DIE_IN_LEVEL_2 + "state\nback\nclose\nstate\n");
 
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "\\[Audio\\] Death\n"));
         Assert.Contains("[Handheld] Vibrate\n[Audio] Death\n[Audio] DeathVoice", output);
@@ -35,6 +35,9 @@ public class DeathAndReviveTests
         string[] states = output.Split("> state");
         Assert.Contains("ad: fail", states[1]);
         Assert.Contains("music: DeathMusic (looped)", states[1]);
+        Assert.Contains("the back key lands on the ad", states[1]);
+        Assert.DoesNotContain("mainScreen", states[1]);
+        Assert.Contains("title: hidden", states[2]);
         Assert.Contains("post-game screen: visible (retry)", states[2]);
         Assert.Contains("text PostGameRunScreen/CurrentLevel: Level 2", states[2]);
     }
@@ -49,23 +52,26 @@ public class DeathAndReviveTests
     }
 
     [Fact]
-    public void ARevivePlaysTheVideoAndGoesOnFromTheDeathWithTheFillKeptThenASecondDeathFails()
+    public void AVideoClosedEarlyKeepsTheOfferAndOneWatchedGoesOnFromTheDeathThenASecondDeathFails()
     {
         string output = new GameRun().WithPrefs("\"currentLevel\":1").Play("engagement normerixVersion B\n" + DIE_IN_LEVEL_2 + "state\n" +
+                                            "click RevivePopup OnReviveButtonClicked\nclose early\nstate\n" +
                                             "click RevivePopup OnReviveButtonClicked\nclose\nstate\nframes 600\n");
 
         string[] states = output.Split("> state");
         Assert.Contains("reviveOffered=offered, terminationReason=rectangle_0}", states[0]);
         Assert.Contains("[PSDK] LogEvent rvImpression {location=revivePopup, rvOrigin=playerDeath, rvType=revive, userScore=37, rvAvailable=1}", states[0]);
-        Assert.Contains("popup: RevivePopup", states[1]);
-        Assert.Contains("[PSDK] Show rewardedVideo", states[1]);
-        Assert.Contains("[PSDK] LogEvent rvWatched {location=revivePopup, rvOrigin=playerDeath, rvType=revive, userScore=37}", states[1]);
-        Assert.Contains("missionStartedType=revive, userScore=37}", states[1]);
-        Assert.DoesNotContain("preLevel", states[1]);
-        Assert.Contains("player: angle 0.7", states[2]);
-        Assert.Contains("alive", states[2]);
-        Assert.Contains("fill 37.", states[2]);
-        Assert.Contains("reviveOffered=alreadyUsed", states[2]);
+        Assert.Contains("[PSDK] Close rewardedVideo early", states[1]);
+        Assert.DoesNotContain("rvWatched", states[1]);
+        Assert.Contains("popup: RevivePopup", states[2]);
+        Assert.Contains("[PSDK] Show rewardedVideo", states[2]);
+        Assert.Contains("[PSDK] LogEvent rvWatched {location=revivePopup, rvOrigin=playerDeath, rvType=revive, userScore=37}", states[2]);
+        Assert.Contains("missionStartedType=revive, userScore=37}", states[2]);
+        Assert.DoesNotContain("preLevel", states[2]);
+        Assert.Contains("player: angle 0.7", states[3]);
+        Assert.Contains("alive", states[3]);
+        Assert.Contains("fill 37.", states[3]);
+        Assert.Contains("reviveOffered=alreadyUsed", states[3]);
     }
 
     [Fact]
@@ -133,13 +139,13 @@ public class DeathAndReviveTests
         EngineLoop.RunFrame(0.1f);
         Assert.Empty(contacts);
 
-        obstacleObject.transform.position = new Vector3(0.5f, 0f, 0f);
-        secondPart.transform.position = new Vector3(-0.5f, 0f, 0f);
+        obstacleObject.transform.localPosition = new Vector3(0.5f, 0f, 0f);
+        secondPart.transform.localPosition = new Vector3(-0.5f, 0f, 0f);
         EngineLoop.RunFrame(0.1f);
         Assert.Equal(2, contacts[obstacle]);
         Assert.Equal(2, colliders.mContacts[colliders.GetComponentIndex(obstacle).Id][player]);
 
-        secondPart.transform.position = new Vector3(5f, 0f, 0f);
+        secondPart.transform.localPosition = new Vector3(5f, 0f, 0f);
         EngineLoop.RunFrame(0.1f);
         Assert.Equal(1, contacts[obstacle]);
 
@@ -156,7 +162,7 @@ public class DeathAndReviveTests
         var gameObject = new GameObject("Collider");
         gameObject.AddComponent<CircleCollider2D>().radius = 0.5f;
         gameObject.AddComponent<Collision>().Init(entity, scene);
-        gameObject.transform.position = position;
+        gameObject.transform.localPosition = position;
         return gameObject;
     }
 }

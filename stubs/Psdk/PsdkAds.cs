@@ -25,7 +25,8 @@ internal class PsdkAdScreen
         return true;
     }
 
-    public bool Close()
+    // A rewarded video closed before its end is not watched.
+    public bool Close(bool hasWatchedToEnd)
     {
         string location = AdOnScreen;
         if (location == null)
@@ -36,13 +37,13 @@ internal class PsdkAdScreen
 
         // Cleared before the events, so that their handlers may show the next ad.
         AdOnScreen = null;
-        Console.WriteLine("[PSDK] Close " + location);
+        Console.WriteLine("[PSDK] Close " + location + (hasWatchedToEnd ? string.Empty : " early"));
         PsdkEventSystem events = PsdkSingleton<PsdkEventSystem>.Instance;
         events.NotifyClosed(location);
         events.NotifyPauseGameMusic(false);
         if (location == PsdkRewardedAds.LOCATION)
         {
-            events.NotifyRewardedAdClosed(true);
+            events.NotifyRewardedAdClosed(hasWatchedToEnd);
         }
 
         return true;
@@ -67,7 +68,7 @@ internal class PsdkLocationManagerService : IPsdkLocationManagerService
     public bool Show(string location) => PSDKMgr.Instance.AdScreen.Show(location);
 }
 
-// A rewarded video is an ad on screen at LOCATION; closing it counts as watched to the end.
+// A rewarded video is an ad on screen at LOCATION.
 public class PsdkRewardedAds
 {
     internal const string LOCATION = "rewardedVideo";

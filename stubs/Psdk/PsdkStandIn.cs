@@ -6,12 +6,10 @@ namespace TabTale.Plugins.PSDK;
 
 public static class PsdkStandIn
 {
-    public static bool IsAdShowing => AdOnScreen != null;
-
     // The location of the ad on screen, or null.
     public static string AdOnScreen => PSDKMgr.Instance.AdScreen.AdOnScreen;
 
-    public static bool CloseAd() => PSDKMgr.Instance.AdScreen.Close();
+    public static bool CloseAd(bool hasWatchedToEnd = true) => PSDKMgr.Instance.AdScreen.Close(hasWatchedToEnd);
 
     public static void SetRvAvailable(bool isAvailable) => PSDKMgr.Instance.GetRewardedAdsService().mIsAvailable = isAvailable;
 

@@ -16,15 +16,7 @@ public interface IEndDragHandler
     void OnEndDrag(PointerEventData eventData);
 }
 
-public class EventSystem : Behaviour
-{
-}
-
 public class PointerEventData
 {
-    public PointerEventData(EventSystem eventSystem)
-    {
-    }
-
     public Vector2 delta { get; set; }
 }

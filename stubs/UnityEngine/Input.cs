@@ -7,7 +7,6 @@ public static class Input
 {
     private static readonly HashSet<KeyCode> smHeld = new();
     private static readonly HashSet<KeyCode> smDown = new();
-    private static readonly HashSet<KeyCode> smUp = new();
 
     public static bool multiTouchEnabled { get; set; } = true;
 
@@ -15,24 +14,23 @@ public static class Input
 
     public static bool GetMouseButton(int button) => button == 0 && smHeld.Contains(KeyCode.Mouse0);
 
-    public static bool GetMouseButtonUp(int button) => button == 0 && GetKeyUp(KeyCode.Mouse0);
-
     public static bool GetKeyDown(KeyCode key) => smDown.Contains(key);
-
-    public static bool GetKeyUp(KeyCode key) => smUp.Contains(key);
 
     internal static void SetKey(KeyCode key, bool isDown)
     {
-        if (isDown ? smHeld.Add(key) : smHeld.Remove(key))
+        if (!isDown)
         {
-            (isDown ? smDown : smUp).Add(key);
+            smHeld.Remove(key);
+        }
+        else if (smHeld.Add(key))
+        {
+            smDown.Add(key);
         }
     }
 
     internal static void ClearFrameFlags()
     {
         smDown.Clear();
-        smUp.Clear();
     }
 }
 

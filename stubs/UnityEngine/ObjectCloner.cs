@@ -8,7 +8,7 @@ using System.Reflection;
 namespace UnityEngine;
 
 // References into the hierarchy are pointed at the copies; arrays, lists and [Serializable] classes are
-// copied too, and delegates in them re-aimed. C# events start empty.
+// copied too. C# events start empty.
 internal static class ObjectCloner
 {
     private static readonly Func<object, object> MEMBERWISE_CLONE =
@@ -64,7 +64,7 @@ internal static class ObjectCloner
     private static object CopyValue(object value, Dictionary<object, object> map)
     {
         Type type = value?.GetType();
-        if (value == null || value is string || type.IsPrimitive || type.IsEnum)
+        if (value == null || value is string || value is Delegate || type.IsPrimitive || type.IsEnum)
         {
             return value;
         }
@@ -72,22 +72,6 @@ internal static class ObjectCloner
         if (map.TryGetValue(value, out object copy) || value is Object)
         {
             return copy ?? value;
-        }
-
-        if (value is Delegate callback)
-        {
-            Delegate[] parts = callback.GetInvocationList();
-            bool isChanged = false;
-            for (int i = 0; i < parts.Length; i++)
-            {
-                if (parts[i].Target is Object && map.TryGetValue(parts[i].Target, out object target))
-                {
-                    parts[i] = Delegate.CreateDelegate(parts[i].GetType(), target, parts[i].Method);
-                    isChanged = true;
-                }
-            }
-
-            return isChanged ? Delegate.Combine(parts) : callback;
         }
 
         if (value is Array array)

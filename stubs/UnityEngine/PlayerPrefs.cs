@@ -1,5 +1,4 @@
 // Part of the Unity engine stand-in: saved settings, in a JSON file written on every change.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -38,17 +37,7 @@ public static class PlayerPrefs
 
     private static Storage Load()
     {
-        try
-        {
-            smStorage ??= File.Exists(smPath) ? JsonSerializer.Deserialize<Storage>(File.ReadAllText(smPath)) : null;
-        }
-        catch (Exception exception) when (exception is JsonException || exception is IOException)
-        {
-            Console.Out.WriteLine("[Warning] PlayerPrefs: could not read " + smPath + ", starting empty: " + exception.Message);
-        }
-
-        smStorage ??= new();
-        smStorage.ints ??= new();
+        smStorage ??= File.Exists(smPath) ? JsonSerializer.Deserialize<Storage>(File.ReadAllText(smPath)) : new();
         return smStorage;
     }
 }

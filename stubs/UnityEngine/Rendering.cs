@@ -8,8 +8,6 @@ public sealed class Camera : Behaviour
     public static Camera main =>
         EngineLoop.smComponents.OfType<Camera>().FirstOrDefault(camera => !camera.mIsDestroyed && camera.mEnabled && camera.mGameObject.IsLive && camera.mGameObject.tag == "MainCamera");
 
-    public bool orthographic { get; set; }
-
     public float orthographicSize { get; set; }
 
     public RenderTexture targetTexture { get; set; }

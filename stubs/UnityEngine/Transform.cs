@@ -20,26 +20,13 @@ public class Transform : Component
 
     public Vector3 localScale { get; set; } = new(1f, 1f, 1f);
 
-    // The inverse assumes unit rotations, as Unity's are.
-    public Vector3 position
-    {
-        get { return mParent is null ? localPosition : mParent.TransformPoint(localPosition); }
-        set { localPosition = mParent is null ? value : mParent.InverseTransformPoint(value); }
-    }
+    public Vector3 position => mParent is null ? localPosition : mParent.TransformPoint(localPosition);
 
     internal Quaternion WorldRotation => mParent is null ? localRotation : mParent.WorldRotation * localRotation;
 
     internal Vector3 LossyScale => mParent is null ? localScale : Vector3.Scale(mParent.LossyScale, localScale);
 
     internal Vector3 TransformPoint(Vector3 point) => position + WorldRotation * Vector3.Scale(LossyScale, point);
-
-    private Vector3 InverseTransformPoint(Vector3 point)
-    {
-        Quaternion rotation = WorldRotation;
-        Vector3 local = new Quaternion(-rotation.x, -rotation.y, -rotation.z, rotation.w) * (point + position * -1f);
-        Vector3 scale = LossyScale;
-        return new Vector3(scale.x == 0f ? 0f : local.x / scale.x, scale.y == 0f ? 0f : local.y / scale.y, scale.z == 0f ? 0f : local.z / scale.z);
-    }
 
     public Transform parent => mParent;
 

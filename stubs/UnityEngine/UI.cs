@@ -88,10 +88,6 @@ public class ScrollRect : Behaviour
 {
     public RectTransform content { get; set; }
 
-    public bool horizontal { get; set; }
-
-    public bool vertical { get; set; }
-
     public float horizontalNormalizedPosition
     {
         // A subtraction, so that an unscrolled view gives 0, not -0.
