@@ -24,7 +24,8 @@ public class BlinkSystem : Processor
             BlinkInterval interval = mBlinkComponent.mBlinkIntervals[i.Id];
             float phase = Math.Wrap(Time.time - mBlinkComponent.mCreationTime[i.Id], interval.on + interval.off);
             bool isOn = phase < interval.on;
-            foreach (var spriteRenderer in mPositionComponent.mTransforms[positionIndex.Id].GetComponentsInChildren<SpriteRenderer>())
+            Transform elementTransform = mPositionComponent.mTransforms[positionIndex.Id];
+            foreach (var spriteRenderer in elementTransform.GetComponentsInChildren<SpriteRenderer>())
             {
                 spriteRenderer.enabled = isOn;
             }

@@ -1,5 +1,9 @@
 using System.Collections.Generic;
 
+/// <summary>
+/// Gives entities one component of type T each, in packed arrays indexed by Index: a destroyed
+/// component's slot takes the last one, which the subclass moves in MoveComponent.
+/// </summary>
 public abstract class ComponentManager<T> where T : ComponentManager<T>
 {
     public struct Index

@@ -18,8 +18,10 @@ public class DirtTrailSystem : Processor
             Entity entity = mDirtTrailComponent.GetOwner(i);
             var jumpIndex = mJumpComponent.GetComponentIndexOptional(entity);
             var movementIndex = mMovementComponent.GetComponentIndexOptional(entity);
-            bool isRunning = movementIndex.IsValid() && mMovementComponent.mPerimeterVelocities[movementIndex.Id] != 0f &&
-                             (!jumpIndex.IsValid() || (mJumpComponent.mJumpInfo[jumpIndex.Id] & JumpInfo.IsGrounded) != 0);
+            bool isRunning = movementIndex.IsValid() &&
+                             mMovementComponent.mPerimeterVelocities[movementIndex.Id] != 0f &&
+                             (!jumpIndex.IsValid() ||
+                              (mJumpComponent.mJumpInfo[jumpIndex.Id] & JumpInfo.IsGrounded) != 0);
 
             var particleSystem = mDirtTrailComponent.mParticleSystems[i.Id];
             if (isRunning && !particleSystem.isPlaying)

@@ -1,6 +1,10 @@
 using Normerix;
 using UnityEngine;
 
+/// <summary>
+/// Creates the entities of the game and their objects from the prefabs: the player, the level's
+/// elements, indicators, projectiles, and the tutorial popup's players and obstacles.
+/// </summary>
 public class Factory : MonoBehaviour
 {
     private const float INDICATOR_SCALE = 0.1f;
@@ -88,7 +92,8 @@ public class Factory : MonoBehaviour
         {
             var lifetimeComponent = mScene.GetComponent<EntityLifetimeComponent>();
             var lifetimeIndex = lifetimeComponent.CreateComponent(entity);
-            lifetimeComponent.mLifetimeRemaining[lifetimeIndex.Id] = Random.Range(element.lifespan[0], element.lifespan[1]);
+            lifetimeComponent.mLifetimeRemaining[lifetimeIndex.Id] = Random.Range(element.lifespan[0],
+                                                                                  element.lifespan[1]);
         }
 
         if (element.jump != null && entityType != EntityType.Rebound)
@@ -115,8 +120,9 @@ public class Factory : MonoBehaviour
 
     public Entity CreateIndicator(GameElement element, float angle, float lifespan)
     {
-        Entity entity = EntityUtils.CreateEntityWithComponents(mScene,
-            typeof(PositionComponent), typeof(FacingComponent), typeof(BlinkComponent), typeof(EntityLifetimeComponent));
+        Entity entity = EntityUtils.CreateEntityWithComponents(mScene, typeof(PositionComponent),
+                                                               typeof(FacingComponent), typeof(BlinkComponent),
+                                                               typeof(EntityLifetimeComponent));
         SetPosition(entity, angle, mScene.GetObject<LevelShape>().Radius);
 
         var blinkComponent = mScene.GetComponent<BlinkComponent>();
@@ -148,7 +154,8 @@ public class Factory : MonoBehaviour
         }
 
         var indexComponent = mScene.GetComponent<IndexComponent>();
-        SetDefinition(entity, EntityType.Projectile, indexComponent.mIndices[indexComponent.GetComponentIndex(cannon).Id]);
+        SetDefinition(entity, EntityType.Projectile,
+                      indexComponent.mIndices[indexComponent.GetComponentIndex(cannon).Id]);
 
         var positionComponent = mScene.GetComponent<PositionComponent>();
         Vector2 cannonPosition = positionComponent.mPositions[positionComponent.GetComponentIndex(cannon).Id];
@@ -158,7 +165,8 @@ public class Factory : MonoBehaviour
         float speed = Random.Range(projectile.velocity[0], projectile.velocity[1]);
         var projectileComponent = mScene.GetComponent<ProjectileComponent>();
         var projectileIndex = projectileComponent.GetComponentIndex(entity);
-        projectileComponent.mVelocities[projectileIndex.Id] = isPerimeter ? new Vector2(-speed / radius, 0f) : new Vector2(0f, speed);
+        projectileComponent.mVelocities[projectileIndex.Id] = isPerimeter ? new Vector2(-speed / radius, 0f)
+                                                                          : new Vector2(0f, speed);
         projectileComponent.mDistancesLeft[projectileIndex.Id] = isPerimeter ? Mathf.PI * 2f * radius : radius * 2f;
 
         AttachObject(entity, CreateObject(mElementPrefabs[(int)EntityType.Projectile], GetScale(projectile.scale)));
@@ -199,7 +207,8 @@ public class Factory : MonoBehaviour
 
     public void CreateTutorialObstacle(float angle, Vector2 scale)
     {
-        Entity entity = EntityUtils.CreateEntityWithComponents(mScene, typeof(PositionComponent), typeof(FacingComponent));
+        Entity entity = EntityUtils.CreateEntityWithComponents(mScene, typeof(PositionComponent),
+                                                               typeof(FacingComponent));
         SetPosition(entity, angle, mScene.GetObject<LevelShape>().Radius);
         GameObject obstacle = CreateObject(mElementPrefabs[(int)EntityType.Triangle], scale);
         TutorialUtils.MoveGameObjectsToLayer(obstacle.transform, mWorld.gameObject.layer);

@@ -3,6 +3,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// The first level's tutorial: at each interaction point the run waits with the prompt shown until
+/// a tap, which jumps.
+/// </summary>
 public class InteractiveTutorialSystem : Processor
 {
     private const string PROMPT = "Tap to jump!";

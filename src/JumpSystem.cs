@@ -1,6 +1,10 @@
 using System;
 using UnityEngine;
 
+/// <summary>
+/// Starts a requested jump once the entity has been on the ground long enough, cuts a rising jump
+/// short when the request ends, and tells of each jump and landing.
+/// </summary>
 public class JumpSystem : Processor
 {
     public event Action<Entity> OnJump;
@@ -58,7 +62,8 @@ public class JumpSystem : Processor
 
             mJumpComponent.mJumpInfo[i.Id] = jumpInfo;
             mPhysicsComponent.mVerticalVelocities[physicsIndex.Id] = velocity;
-            mPhysicsComponent.mGravities[physicsIndex.Id] = velocity > 0f ? jump.GetRaiseGravity() : jump.GetFallGravity();
+            mPhysicsComponent.mGravities[physicsIndex.Id] = velocity > 0f ? jump.GetRaiseGravity()
+                                                                          : jump.GetFallGravity();
         }
     }
 

@@ -1,5 +1,8 @@
 using System;
 
+/// <summary>
+/// Kills a live player that touches an entity with a KillComponent and tells what killed it.
+/// </summary>
 public class KillSystem : Processor
 {
     public event Action<PlayerDeathInfo> OnPlayerKilled;

@@ -1,6 +1,10 @@
 using Normerix;
 using UnityEngine;
 
+/// <summary>
+/// Builds a level of the level data into a scene: the player, then a spawner for each game element
+/// of the level's definition, with the tutorial's interaction points in the first level.
+/// </summary>
 public class LevelBuilder
 {
     private const int TUTORIAL_LEVEL_INDEX = 0;

@@ -2,6 +2,9 @@ using System;
 using System.Collections;
 using UnityEngine;
 
+/// <summary>
+/// Plays a won level's win animation, sounds and music, then tells when it is done.
+/// </summary>
 public class LevelTransition : MonoBehaviour
 {
     private const float WIN_DURATION = 1.5f;
@@ -52,7 +55,8 @@ public class LevelTransition : MonoBehaviour
         }
 
         // The int Random.Range excludes its maximum, hence the + 1.
-        animationComponent.mAnimators[0].SetInteger(LEVEL_COMPLETED_PARAMETER, UnityEngine.Random.Range(1, WIN_ANIMATION_COUNT + 1));
+        animationComponent.mAnimators[0].SetInteger(LEVEL_COMPLETED_PARAMETER,
+                                                    UnityEngine.Random.Range(1, WIN_ANIMATION_COUNT + 1));
     }
 
     private void NotifyTransitionComplete()

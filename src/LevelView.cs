@@ -2,6 +2,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// Draws the level's circle, its line, shadow and filled arcs in the level's colours, again after
+/// each change of colours or progress.
+/// </summary>
 public class LevelView : MonoBehaviour
 {
     private const float FULL_CIRCLE = Mathf.PI * 2f;

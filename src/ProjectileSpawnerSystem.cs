@@ -23,8 +23,10 @@ public class ProjectileSpawnerSystem : Processor
             }
 
             var projectile = mProjectileSpawnerComponent.mProjectiles[i.Id];
-            mProjectileSpawnerComponent.mTimers[i.Id] = Random.Range(projectile.shootingInterval[0], projectile.shootingInterval[1]);
-            mFactory.CreateProjectile(mProjectileSpawnerComponent.GetOwner(i), projectile, mProjectileSpawnerComponent.mIsPerimeter[i.Id]);
+            mProjectileSpawnerComponent.mTimers[i.Id] = Random.Range(projectile.shootingInterval[0],
+                                                                     projectile.shootingInterval[1]);
+            mFactory.CreateProjectile(mProjectileSpawnerComponent.GetOwner(i), projectile,
+                                      mProjectileSpawnerComponent.mIsPerimeter[i.Id]);
             AudioPlayer.Instance.PlaySound(AudioClips.Instance.CannonShot);
         }
     }

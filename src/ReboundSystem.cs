@@ -37,7 +37,8 @@ public class ReboundSystem : Processor
                 if (jumpIndex.IsValid())
                 {
                     mJumpComponent.mJumpInfo[jumpIndex.Id] &= ~JumpInfo.IsGrounded;
-                    mPhysicsComponent.mGravities[physicsIndex.Id] = mJumpComponent.mJumps[jumpIndex.Id].GetRaiseGravity();
+                    mPhysicsComponent.mGravities[physicsIndex.Id] =
+                        mJumpComponent.mJumps[jumpIndex.Id].GetRaiseGravity();
                 }
             }
         }

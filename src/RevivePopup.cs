@@ -1,6 +1,10 @@
 using System;
 using UnityEngine;
 
+/// <summary>
+/// Offers a revive after a death for a watched rewarded video, and tells whether the player revives
+/// or stops.
+/// </summary>
 public class RevivePopup : MonoBehaviour
 {
     private const string LOCATION = "revivePopup";

@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
 
+/// <summary>
+/// Holds a world of entities: its objects and component managers keyed by type, and its systems,
+/// which RunFrame runs in the order they were added.
+/// </summary>
 public class Scene
 {
     private Dictionary<Type, object> mObjects = new Dictionary<Type, object>();

@@ -1,6 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// Counts down each spawner's timer, shows the element's indicator at a random angle of its range,
+/// then creates the element there.
+/// </summary>
 public class SpawnerSystem : Processor
 {
     private Scene mScene;
@@ -52,7 +56,8 @@ public class SpawnerSystem : Processor
         var element = mSpawnerComponent.mElements[index.Id];
         mSpawnerComponent.mAngles[index.Id] = Random.Range(element.position[0], element.position[1]) * Mathf.Deg2Rad;
 
-        float lifespan = element.indicator == null ? 0f : Random.Range(element.indicator.lifespan[0], element.indicator.lifespan[1]);
+        float lifespan = element.indicator == null ? 0f : Random.Range(element.indicator.lifespan[0],
+                                                                       element.indicator.lifespan[1]);
         if (lifespan <= 0f)
         {
             SpawnElement(spawner, index);

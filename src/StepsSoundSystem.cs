@@ -21,7 +21,8 @@ public class StepsSoundSystem : Processor
             var positionIndex = mPositionComponent.GetComponentIndex(entity);
             float position = mPositionComponent.mPositions[positionIndex.Id].x;
             var jumpIndex = mJumpComponent.GetComponentIndexOptional(entity);
-            bool isGrounded = !jumpIndex.IsValid() || (mJumpComponent.mJumpInfo[jumpIndex.Id] & JumpInfo.IsGrounded) != 0;
+            bool isGrounded = !jumpIndex.IsValid() ||
+                              (mJumpComponent.mJumpInfo[jumpIndex.Id] & JumpInfo.IsGrounded) != 0;
 
             isRunning |= isGrounded && position != mStepsSoundComponent.mLastPositions[i.Id];
             mStepsSoundComponent.mLastPositions[i.Id] = position;

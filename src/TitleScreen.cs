@@ -1,6 +1,10 @@
 using System;
 using UnityEngine;
 
+/// <summary>
+/// The title, shown at the start and again after a cancelled level or a game over; its play button
+/// starts the level.
+/// </summary>
 public class TitleScreen : MonoBehaviour
 {
     public event Action OnPlayButtonClicked;
