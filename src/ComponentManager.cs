@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Gives entities one component of type T each, in packed arrays indexed by Index: a destroyed
-/// component's slot takes the last one, which the subclass moves in MoveComponent.
+/// One component of type T an entity, in arrays kept packed when a component is destroyed.
 /// </summary>
 public abstract class ComponentManager<T> where T : ComponentManager<T>
 {

@@ -2,8 +2,7 @@ using Normerix;
 using UnityEngine;
 
 /// <summary>
-/// Creates the entities of the game and their objects from the prefabs: the player, the level's
-/// elements, indicators, projectiles, and the tutorial popup's players and obstacles.
+/// Creates the player, the level's elements and the tutorial's entities with their prefab objects.
 /// </summary>
 public class Factory : MonoBehaviour
 {

@@ -4,8 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The first level's tutorial: at each interaction point the run waits with the prompt shown until
-/// a tap, which jumps.
+/// Holds the first level's run at each interaction point, with the prompt up, until a tap.
 /// </summary>
 public class InteractiveTutorialSystem : Processor
 {

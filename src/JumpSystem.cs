@@ -2,8 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Starts a requested jump once the entity has been on the ground long enough, cuts a rising jump
-/// short when the request ends, and tells of each jump and landing.
+/// Starts requested jumps from the ground, cuts released ones short, and tells of jumps and landings.
 /// </summary>
 public class JumpSystem : Processor
 {

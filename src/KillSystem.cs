@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// Kills a live player that touches an entity with a KillComponent and tells what killed it.
+/// Kills a live player that touches an entity with a KillComponent.
 /// </summary>
 public class KillSystem : Processor
 {

@@ -2,8 +2,7 @@ using Normerix;
 using UnityEngine;
 
 /// <summary>
-/// Builds a level of the level data into a scene: the player, then a spawner for each game element
-/// of the level's definition, with the tutorial's interaction points in the first level.
+/// Builds a level's player and a spawner for each game element of its definition.
 /// </summary>
 public class LevelBuilder
 {

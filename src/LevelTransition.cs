@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Plays a won level's win animation, sounds and music, then tells when it is done.
+/// Plays a won level's animation, sounds and music, then tells when it is done.
 /// </summary>
 public class LevelTransition : MonoBehaviour
 {

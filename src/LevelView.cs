@@ -3,8 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Draws the level's circle, its line, shadow and filled arcs in the level's colours, again after
-/// each change of colours or progress.
+/// Draws the level's circle and its filled arcs in the level's colours.
 /// </summary>
 public class LevelView : MonoBehaviour
 {

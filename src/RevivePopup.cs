@@ -2,8 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Offers a revive after a death for a watched rewarded video, and tells whether the player revives
-/// or stops.
+/// Offers a revive for a watched rewarded video after a death.
 /// </summary>
 public class RevivePopup : MonoBehaviour
 {

@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// Holds a world of entities: its objects and component managers keyed by type, and its systems,
-/// which RunFrame runs in the order they were added.
+/// A world of entities: its objects, component managers, and systems run in the order added.
 /// </summary>
 public class Scene
 {

@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Counts down each spawner's timer, shows the element's indicator at a random angle of its range,
-/// then creates the element there.
+/// Shows each element's indicator at a random angle of its range, then creates the element there.
 /// </summary>
 public class SpawnerSystem : Processor
 {

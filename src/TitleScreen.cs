@@ -2,8 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The title, shown at the start and again after a cancelled level or a game over; its play button
-/// starts the level.
+/// The title, shown at the start and after a cancelled level or a game over.
 /// </summary>
 public class TitleScreen : MonoBehaviour
 {
