@@ -2,7 +2,6 @@ using Xunit;
 
 public class LevelFlowTests
 {
-
     [Fact]
     public void PlayStartsTheCurrentLevelBehindThePreLevelAd()
     {

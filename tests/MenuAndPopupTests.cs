@@ -3,7 +3,6 @@ using Xunit;
 
 public class MenuAndPopupTests
 {
-
     [Fact]
     public void PopupsStackShowOnlyTheTopAndFreezeTheRunUntilTheLastCloses()
     {
