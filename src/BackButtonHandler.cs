@@ -44,6 +44,8 @@ public class BackButtonHandler : MonoBehaviour
 		mGameController.OnLevelSuccessful -= OnLevelSuccessful;
 		mGameController.OnLevelFailed -= OnLevelFailed;
 		mKillSystem.OnPlayerKilled -= OnPlayerKilled;
+		PopupManager.Instance.OnPopupOpened -= OnPopupOpened;
+		PopupManager.Instance.OnAllPopupsClosed -= OnAllPopupsClosed;
 	}
 
 	private void Update()

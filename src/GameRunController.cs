@@ -91,6 +91,9 @@ public class GameRunController : MonoBehaviour
 
         var killSystem = mScene.GetSystem<KillSystem>();
         killSystem.OnPlayerKilled -= OnPlayerKilled;
+
+        PopupManager.Instance.OnPopupOpened -= OnPopupOpened;
+        PopupManager.Instance.OnAllPopupsClosed -= OnAllPopupsClosed;
     }
 
     /// <summary>

@@ -23,6 +23,11 @@ public class HudView : MonoBehaviour
         mLevelColors.OnColorsChanged += OnLevelColorsChanged;
     }
 
+    private void OnDestroy()
+    {
+        mLevelColors.OnColorsChanged -= OnLevelColorsChanged;
+    }
+
     /// <summary>
     /// Sets the same fixed colour on every colour change, whatever the level's colours are.
     /// </summary>

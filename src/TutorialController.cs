@@ -120,6 +120,12 @@ public class TutorialController : MonoBehaviour
         mScene.GetEntityManager().DestroyAllEntities();
     }
 
+    private void OnDestroy()
+    {
+        Destroy(mLevelShapeOffscreenTexture);
+        Destroy(mCompleteOffscreenTexture);
+    }
+
     private Vector2 GetRequiredOffscreenTextureSize()
     {
         Rect rect = GetComponent<RectTransform>().rect;
