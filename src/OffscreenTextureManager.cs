@@ -18,6 +18,11 @@ public class OffscreenTextureManager : MonoBehaviour
         mLevelShapeMesh.material.mainTexture = mActiveTexture;
     }
 
+    private void OnDestroy()
+    {
+        Destroy(mActiveTexture);
+    }
+
     public RenderTexture GetActiveTexture()
     {
         return mActiveTexture;
