@@ -50,13 +50,13 @@ public class AnalyticsController : MonoBehaviour
         mInteractiveTutorialSystem = scene.GetSystem<InteractiveTutorialSystem>();
         mKillSystem = scene.GetSystem<KillSystem>();
 
-        mTitleScreen.OnTitleScreenActivated += OnTitleLevelActivated;
+        mTitleScreen.OnTitleScreenActivated += OnTitleScreenActivated;
         mGameController.OnLevelStarted += OnLevelStarted;
         mGameController.OnGameCancelled += OnGameCancelled;
         mLevelProgress.OnComplete += OnLevelComplete;
         mInteractiveTutorialSystem.OnTutorialStepReached += OnTutorialStepReached;
         mKillSystem.OnPlayerKilled += OnPlayerKilled;
-        ReviveEventDispatcher.OnRevivePointReached += OnRevivePointRached;
+        ReviveEventDispatcher.OnRevivePointReached += OnRevivePointReached;
         UiEventDispatcher.OnClick += OnUiButtonClick;
         RvEventDispatcher.OnRvImpression += OnRvImpression;
         RvEventDispatcher.OnRvWatch += OnRvWatch;
@@ -74,19 +74,19 @@ public class AnalyticsController : MonoBehaviour
     {
         // The static dispatchers outlive this object, so without these removals they would keep
         // calling into a destroyed controller.
-        mTitleScreen.OnTitleScreenActivated -= OnTitleLevelActivated;
+        mTitleScreen.OnTitleScreenActivated -= OnTitleScreenActivated;
         mGameController.OnLevelStarted -= OnLevelStarted;
         mGameController.OnGameCancelled -= OnGameCancelled;
         mLevelProgress.OnComplete -= OnLevelComplete;
         mInteractiveTutorialSystem.OnTutorialStepReached -= OnTutorialStepReached;
         mKillSystem.OnPlayerKilled -= OnPlayerKilled;
         UiEventDispatcher.OnClick -= OnUiButtonClick;
-        ReviveEventDispatcher.OnRevivePointReached -= OnRevivePointRached;
+        ReviveEventDispatcher.OnRevivePointReached -= OnRevivePointReached;
         RvEventDispatcher.OnRvImpression -= OnRvImpression;
         RvEventDispatcher.OnRvWatch -= OnRvWatch;
     }
 
-    private void OnTitleLevelActivated()
+    private void OnTitleScreenActivated()
     {
         AnalyticsService.Instance.LogEvent("mainScreen", new Dictionary<string, object>() {
             { "firstScreen", IsFirstTitleScreenActivation ? 1 : 0},
@@ -241,7 +241,7 @@ public class AnalyticsController : MonoBehaviour
     /// Failure is logged at the revive point rather than at death, so it carries the revive state
     /// together with the last death reason.
     /// </summary>
-    private void OnRevivePointRached(ReviveState reviveState)
+    private void OnRevivePointReached(ReviveState reviveState)
     {
         Dictionary<string, object> parameters = CreateMissionEventParameters();
         parameters.Add("reviveOffered", REVIVE_STATES[(int)reviveState]);
