@@ -86,7 +86,7 @@ public class BackButtonHandler : MonoBehaviour
 	/// Null while a level is ending or the player is dying, so back is ignored until success or
 	/// failure sets GoToTitleScreen.
 	/// </summary>
-	private void OnLevelComplete(int levelNumber)
+	private void OnLevelComplete(int levelIndex)
 	{
 		mBackButtonHandler = null;
 	}

@@ -237,7 +237,7 @@ public class GameRunController : MonoBehaviour
         mIsAwaitingUserInteraction = false;
     }
 
-    private void OnLevelComplete(int levelNumber)
+    private void OnLevelComplete(int levelIndex)
     {
         // Without a player entity, completion is ignored. Only the first player component is
         // handled.

@@ -87,7 +87,7 @@ public class GameRunView : MonoBehaviour
         UpdateProgress();
     }
 
-    private void OnLevelComplete(int levelNumber)
+    private void OnLevelComplete(int levelIndex)
     {
         UpdateProgress();
     }
