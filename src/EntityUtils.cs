@@ -24,15 +24,14 @@ public static class EntityUtils
     /// </summary>
     public static EntityType GetEntityTypeFromString(string entityTypeString)
     {
-        int entityTypeInt = Array.IndexOf(ENTITY_TYPES,
-                                          entityTypeString);
-        return (EntityType)(entityTypeInt);
+        return (EntityType)Array.IndexOf(ENTITY_TYPES,
+                                         entityTypeString);
     }
 
     public static string GetEntityTypeString(EntityType entityType)
     {
         // Values outside the array throw IndexOutOfRangeException.
-        return ENTITY_TYPES[(int)(entityType)];
+        return ENTITY_TYPES[(int)entityType];
     }
 
     //============================================

@@ -242,8 +242,7 @@ public class GameRunController : MonoBehaviour
         // Without a player entity, completion is ignored. Only the first player component is
         // handled.
         var playerComponent = mScene.GetComponent<PlayerComponent>();
-        var playerComponentIndexCount = playerComponent.GetComponentCount().Id;
-        if (playerComponentIndexCount == 0)
+        if (playerComponent.GetComponentCount().Id == 0)
         {
             return;
         }

@@ -92,9 +92,8 @@ public class PagingScroll : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
 
     private void Awake()
     {
-        ScrollRect scrollRect = GetComponent<ScrollRect>();
-        mScrollRect = scrollRect;
-        mContents = scrollRect.content;
+        mScrollRect = GetComponent<ScrollRect>();
+        mContents = mScrollRect.content;
     }
 
     private void Start()

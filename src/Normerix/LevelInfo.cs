@@ -43,8 +43,7 @@ namespace Normerix
         /// </summary>
         private Color ColorFromString(string colorString)
         {
-            var color = new Color();
-            ColorUtility.TryParseHtmlString(colorString, out color);
+            ColorUtility.TryParseHtmlString(colorString, out Color color);
             return color;
         }
     }
