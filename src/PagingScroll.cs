@@ -86,7 +86,7 @@ public class PagingScroll : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
     {
         // Rounds position × page count to the nearest integer, with halves rounding up. With 4
         // pages, 0.4 gives 1.6, which becomes page 2. The result is clamped to the last page.
-        int index = ((int)(GetNormalizedScrollPosition() * GetPageCount() * 2f) + 1) / 2;
+        int index = ((int)(normalizedPosition * GetPageCount() * 2f) + 1) / 2;
         return Mathf.Min(index, GetPageCount() - 1);
     }
 
