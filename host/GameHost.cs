@@ -338,9 +338,8 @@ public class GameHost
 
         state.AppendLine("entities: " + (counts.Count > 0 ?
             string.Join(", ", counts.Select(pair => pair.Key + " " + pair.Value)) : "none"));
-        float fill = scene.GetObject<LevelProgress>().TotalFillPercentage;
         state.AppendLine(string.Format(CultureInfo.InvariantCulture, "level {0} fill {1:0.0}%",
-            ProfileState.CurrentLevel + 1, fill * 100f));
+            ProfileState.CurrentLevel + 1, scene.GetObject<LevelProgress>().TotalFillPercentage * 100f));
         var arcs = mSceneBuilder.LevelView.GetComponentsInChildren<Image>().Where(image => image.name.StartsWith("Arc")).ToList();
         state.AppendLine(string.Format(CultureInfo.InvariantCulture, "ring: {0} arcs drawn, {1:0.0}% filled",
             arcs.Count, arcs.Sum(arc => arc.fillAmount) * 100f));

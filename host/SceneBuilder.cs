@@ -318,20 +318,18 @@ public class SceneBuilder
     private GameObject BuildTutorialPopup()
     {
         var popup = NewUi("TutorialPopup", mCanvasTransform, false);
-        var closeButton = NewUi("CloseButton", popup.transform);
-        Bind(closeButton, PopupManager, "ClosePopup");
+        Bind(NewUi("CloseButton", popup.transform), PopupManager, "ClosePopup");
 
         var scrollObject = NewUi("PagingScroll", popup.transform);
-        var scrollRect = (RectTransform)scrollObject.transform;
-        scrollRect.anchorMin = new Vector2(0.1f, 0.2f);
-        scrollRect.anchorMax = new Vector2(0.9f, 0.8f);
-        scrollRect.pivot = new Vector2(0f, 0.5f);
+        var scrollTransform = (RectTransform)scrollObject.transform;
+        scrollTransform.anchorMin = new Vector2(0.1f, 0.2f);
+        scrollTransform.anchorMax = new Vector2(0.9f, 0.8f);
+        scrollTransform.pivot = new Vector2(0f, 0.5f);
         var content = (RectTransform)NewUi("Content", scrollObject.transform).transform;
         content.anchorMin = Vector2.zero;
         content.anchorMax = new Vector2(0f, 1f);
         content.pivot = new Vector2(0f, 0.5f);
-        var scroll = scrollObject.AddComponent<ScrollRect>();
-        scroll.content = content;
+        scrollObject.AddComponent<ScrollRect>().content = content;
 
         var tutorialJump = new Jump
         {
@@ -433,8 +431,7 @@ public class SceneBuilder
 
     private static GameObject NewObject(string name, Transform parent, bool isActive = true)
     {
-        var gameObject = new GameObject(name);
-        return Place(gameObject, parent, isActive);
+        return Place(new GameObject(name), parent, isActive);
     }
 
     private static GameObject NewUi(string name, Transform parent, bool isActive = true)

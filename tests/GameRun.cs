@@ -54,11 +54,11 @@ public class GameRun
 
                 Type hostType = context.LoadFromAssemblyName(new AssemblyName("Host")).GetType("GameHost");
                 object host = Activator.CreateInstance(hostType, PrefsFolder);
-                PropertyInfo isQuitRequested = context.LoadFromAssemblyName(new AssemblyName("Stubs"))
+                PropertyInfo isQuitRequestedProperty = context.LoadFromAssemblyName(new AssemblyName("Stubs"))
                     .GetType("UnityEngine.EngineLoop").GetProperty("IsQuitRequested");
                 foreach (string line in commands.Split('\n'))
                 {
-                    if ((bool)isQuitRequested.GetValue(null))
+                    if ((bool)isQuitRequestedProperty.GetValue(null))
                     {
                         break;
                     }

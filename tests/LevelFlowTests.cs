@@ -41,9 +41,8 @@ public class LevelFlowTests
     [Fact]
     public void ACompletedLevelLeadsThroughThePostLevelAdToTheNextLevel()
     {
-        var run = new GameRun();
-        string output = run.Play(GameRun.START_LEVEL + GameRun.WIN_FIRST_LEVEL + "state\nclose\nframes 2\nstate\nclick RateUsPopup OnLaterButtonClicked\n" +
-                                 "click PostGameRunScreen OnStartLevelClicked\nstate\n");
+        string output = new GameRun().Play(GameRun.START_LEVEL + GameRun.WIN_FIRST_LEVEL + "state\nclose\nframes 2\nstate\nclick RateUsPopup OnLaterButtonClicked\n" +
+                                           "click PostGameRunScreen OnStartLevelClicked\nstate\n");
 
         Assert.Contains("[PSDK] SetPlayerScore YOUR_LEADERBOARD_ID 1", output);
         Assert.Contains("[PSDK] LogEvent levelUp {levelUpName=mission_1_completed, userLevel=1, userScore=100}", output);

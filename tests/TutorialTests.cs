@@ -7,7 +7,7 @@ public class TutorialTests
     [Fact]
     public void TheFirstLevelWaitsAtEachPromptUntilATapJumps()
     {
-        string output = new GameRun().Play("close\nclick TitleScreen OnPlayClicked\nclose\nframes 200\nstate\nframes 60\nstate\ntap\nframes 5\nstate\n");
+        string output = new GameRun().Play(GameRun.START_LEVEL + "frames 200\nstate\nframes 60\nstate\ntap\nframes 5\nstate\n");
 
         string[] states = output.Split("> state");
         Assert.Contains("[PSDK] LogEvent tutorialStep {stepType=mandatory, tutorialName=FTUE, tutorialStepID=1, tutorialStepName=jumpOver1, userScore=3", states[0]);
@@ -22,7 +22,7 @@ public class TutorialTests
     [Fact]
     public void LaterLevelsHaveNoPrompts()
     {
-        string output = new GameRun().WithPrefs("\"currentLevel\":1").Play("close\nclick TitleScreen OnPlayClicked\nclose\nframes 250\n");
+        string output = new GameRun().WithPrefs("\"currentLevel\":1").Play(GameRun.START_LEVEL + "frames 250\n");
 
         Assert.DoesNotContain("tutorialStep", output);
         Assert.Contains("terminationReason=rectangle_0", output);
